@@ -1,0 +1,38 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace RenroRex
+{
+public class DotweenUIAlpha : MonoBehaviour
+{
+    public float iniAlpha;
+    public float toAlpha;   
+
+    public float duration;
+
+    public Ease Scaletype;
+
+    public bool loop;
+    private Color iniColor;
+
+    private void Awake()
+    {
+        iniColor = GetComponent<Image>().color;
+    }
+    /// <summary>
+    /// The colour is read once in Awake. Each enable resets alpha to iniAlpha and starts a new
+    /// fade; with loop it fades back and forth forever.
+    /// </summary>
+    private void OnEnable()
+    {
+        iniColor.a = iniAlpha;
+        GetComponent<Image>().color = iniColor;
+        var go = GetComponent<Image>().DOFade(toAlpha, duration).SetEase(Scaletype);
+        if (loop)
+        {
+            go.SetLoops(-1, LoopType.Yoyo);
+        }
+    }
+}
+}
