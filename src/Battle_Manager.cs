@@ -416,7 +416,7 @@ namespace RenroRex
 				yield return new WaitForSeconds(0.3f);
 			}
 			var UnitId_Cfg		= 0 ;//配置表id
-			var Hp_Max			= 0 ;		//血量
+			double Hp_Max		= 0 ;		//血量
 			var _CfgLevel		= Game.C_PlayerData._World._Data.m_Level.GetCfgLevel();
 			//指定怪
 			if(levelData.m_Type==Enum_Level_Type.Boss)

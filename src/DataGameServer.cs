@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using cfg;
 using UnityEngine;
 namespace RenroRex
 {
@@ -42,7 +41,7 @@ namespace RenroRex
         public Dictionary<int,double> M_HeroAtt;
         public List<int> M_HeroSkill;
         public List<int> M_LearnSkill;
-        public HeroData(int cfgId,int indexId,int level,int medal)
+        public HeroData(int cfgId,int indexId,int level = 1,int medal = 0)
         {
             M_CfgId = cfgId;
             M_IndexId = indexId;

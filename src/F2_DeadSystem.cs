@@ -62,7 +62,7 @@ namespace RenroRex
                         }
                     }
 
-                    if (entities.baseData[i].Type == Enum_UnitType.Shoot)
+                    if (entities.baseData[i].Type == Enum_UnitType.Bullet)
                     {
                         _destroyMesh.Add(entities.baseData[i]);
                     }
@@ -103,7 +103,7 @@ namespace RenroRex
             if (baseData.PlayerCont)//控制单位的
             {
                 Game.C_MsgEvent.SendMessage(EnumEvenKey.MazeManager, new EvenK_V("JoystickTarget", baseData.MountMaster.transform));
-                Game.C_MsgEvent.SendMessage(EnumEvenKey.MazeManager, new EvenK_V("MainCameraLookAt", baseData.MountMaster.transform));
+                Game.C_MsgEvent.SendMessage(EnumEvenKey.BattleManager, new EvenK_V("MainCameraLookAt", baseData.MountMaster.transform));
                 baseData.MountMaster.PlayerCont = true;
             }
 

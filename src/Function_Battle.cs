@@ -82,7 +82,7 @@ namespace RenroRex
 			if (Master.PlayerCont)
 			{
 				Game.C_MsgEvent.SendMessage(EnumEvenKey.MazeManager, new EvenK_V("JoystickTarget", Mount.transform));
-				Game.C_MsgEvent.SendMessage(EnumEvenKey.MazeManager, new EvenK_V("MainCameraLookAt", Mount.transform));
+				Game.C_MsgEvent.SendMessage(EnumEvenKey.BattleManager, new EvenK_V("MainCameraLookAt", Mount.transform));
 				Mount.PlayerCont = true;
 				Master.PlayerCont = false;
 			}
@@ -425,6 +425,7 @@ namespace RenroRex
 			M_TriggerData.TriggerType = cfg_Weapon_Trigger.Type;
 			M_TriggerData.TriggerNumMax = cfg_Weapon_Trigger.TriggerNum;
 			M_TriggerData.TriggerCont = cfg_Weapon_Trigger.Cont_Battle;
+			M_TriggerData.AmmoNumRe = cfg_Weapon_Trigger.AmmoNumRe;
 
 			var default_Carp = Game.C_CfgData.DataCfg_Setting[30].Val;
 			if (cfg_Weapon_Trigger.Cont_Carp == 1)

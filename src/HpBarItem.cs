@@ -1,4 +1,4 @@
-using Game;
+using static RenroRex.Game;
 using UnityEngine;
 using UnityEngine.UI;
 

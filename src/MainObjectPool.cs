@@ -144,7 +144,7 @@ namespace RenroRex
 
             NamePathList.Add("14_UIText/Anim_Boss_Show");
             NamePathList.Add("14_UIText/Anim_UI_HeroAtt");
-            NamePathList.Add("14_UIText/Anim_UI_LevelUP");
+            NamePathList.Add("14_UIText/Anim_UI_LevelUp");
             NamePathList.Add("14_UIText/Item_Gem");
             NamePathList.Add("14_UIText/Item_Gold");
             NamePathList.Add("14_UIText/Item_Grail");

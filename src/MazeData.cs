@@ -1,5 +1,5 @@
 using UnityEngine;
-using Game;
+using static RenroRex.Game;
 
 namespace RenroRex
 {

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using Game;
+using static RenroRex.Game;
 using System.Collections.Generic;
 
 namespace RenroRex

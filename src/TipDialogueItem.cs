@@ -21,7 +21,7 @@ namespace RenroRex
         /// nameId and dasId are text ids for the localization table; time is the lifetime in
         /// seconds.
         /// </summary>
-        public void IniChange(Vector3 pos, int nameId, int dasId, float time)
+        public void IniChange(Vector3 pos, int nameId, int dasId, float time = 3f)
         {
             transform.position = pos;
             Game.C_Localization.BulitText(M_name, nameId);

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Framework;
 using Unity.Entities;
 using UnityEngine;
 using UnityEngine.UI;
@@ -199,7 +198,7 @@ namespace RenroRex
                 GoAway_Boss.gameObject.SetActive(false);
             }
 
-            if (levelData.m_Type == Enum_Level_Type.Monster)
+            if (levelData.m_Type == Enum_Level_Type.Normal)
             {
                 monsterShow.gameObject.SetActive(true);
                 monsterNum.text = levelData.m_Monster + "/" + levelData.m_MonsterMax;

@@ -181,10 +181,9 @@ namespace RenroRex {
         /// </summary>
         void ShowAllSkill() {
             //清除
-            for (int i = 0; i < Plane.childCount; i++) {
-                // Always despawns child 0, counting up to the child count read at the start of
-                // each pass, so if DeSpawn detaches the child at once the loop stops after about
-                // half of them.
+            for (int i = 0, max = Plane.childCount; i < max; i++) {
+                // The child count is read once and child 0 is despawned each pass, because
+                // despawning detaches it and changes the indices.
                 Game.C_ObjectPool.DeSpawn(Plane.GetChild(0), true);
             }
             foreach (var item in Game.C_CfgData.DataCfg_Hero[heroData.M_CfgId].HeroSkill) {

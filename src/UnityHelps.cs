@@ -2,12 +2,12 @@ using UnityEngine;
 
 namespace RenroRex
 {
-public class UnityHelps 
+public static class UnityHelps 
 {
     /// <summary>
     /// 寻找递归子对象
     /// </summary>
-    public static Transform FindTheChild(GameObject goParent, string chiildName)
+    public static Transform FindTheChild(this GameObject goParent, string chiildName)
     {
         Transform search = null;
         search = goParent.transform.Find(chiildName);

@@ -84,19 +84,19 @@ namespace RenroRex
                 {
                     _Data.m_World_Att.Add(i, 0f);
                 }
-                _Data.m_World_Att[(int)Enum_Battle_Att.P_Hp] = 100f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.P_Att] = 1f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.P_AttSpeed] = 2f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.P_Speed] = 30f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.C_Recover] = 0.5f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.H_HpA] = 1f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.H_HpV] = 10f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.H_AttA] = 1f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.H_AttV] = 10f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.H_AttSA] = 1f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.H_AttSV] = 10f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.H_SpeedA] = 1f;
-                _Data.m_World_Att[(int)Enum_Battle_Att.H_SpeedV] = 10f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.P_ManaMax] = 100f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.P_ManaAdd] = 1f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.P_KillManaAdd] = 2f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.P_BossTime] = 30f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.M_Chess] = 0.5f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.M_SwordBase] = 1f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.M_SwordMax] = 10f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.M_UnityBase] = 1f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.M_UnityMax] = 10f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.M_BlessBase] = 1f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.M_BlessMax] = 10f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.M_FuriousBase] = 1f;
+                _Data.m_World_Att[(int)Enum_Battle_Att.M_FuriousMax] = 10f;
                 // Saving at once means the next load takes the branch above and keeps these
                 // starting values and the seed.
                 _SaveWorldSaveData();

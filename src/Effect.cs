@@ -1,0 +1,9 @@
+namespace RenroRex
+{
+    /// <summary>
+    /// Declared in Game (C_Effect); nothing uses it.
+    /// </summary>
+    public class Effect
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RenroRex
+{
+    /// <summary>
+    /// Declared in Game (C_Entity); nothing uses it.
+    /// </summary>
+    public class Entity
+    {
+    }
+}

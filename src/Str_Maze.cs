@@ -1,0 +1,9 @@
+namespace RenroRex
+{
+    /// <summary>
+    /// Declared in TempData; nothing uses it.
+    /// </summary>
+    public class Str_Maze
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using RenroRex;
+using Xunit;
+
+public class RulesTests
+{
+    [Fact]
+    public void SeededRandomFollowsItsSequenceAndRepeatsFromASavedSeed()
+    {
+        RandSeedComponent rand = new RandSeedComponent();
+        rand.Seed = 12345;
+        // a * seed wraps at 2^64 before the modulus.
+        rand._RandUesSeed();
+        Assert.Equal(49789803620336338UL, rand.Seed);
+        ulong saved = rand.Seed;
+        List<int> first = new List<int> { rand._RandUesSeed(0, 10), rand._RandUesSeed(0, 10), rand._RandUesSeed(0, 10) };
+        Assert.Equal(299346044935396594UL, rand.Seed);
+        rand.Seed = saved;
+        Assert.Equal(first, new List<int> { rand._RandUesSeed(0, 10), rand._RandUesSeed(0, 10), rand._RandUesSeed(0, 10) });
+        // Weights {10, 30, 60}: a draw of 0 picks the first item.
+        rand.Seed = 0;
+        Assert.Equal("a", rand._Array_RandSelet(new List<int> { 10, 30, 60 }, new List<string> { "a", "b", "c" }));
+    }
+
+    [Fact]
+    public void NumbersShowWithSuffixesOrScientific()
+    {
+        Play.Boot();
+        Assert.Equal("999", Function_World.ShowDoubleVal(999.9));
+        Assert.Equal("12.35K", Function_World.ShowDoubleVal(12345));
+        Assert.Equal("1.50M", Function_World.ShowDoubleVal(1.5e6));
+        Assert.Equal("+12.50%", Function_World.ShowAttVal(Enum_Battle_Att.M_Chess, 0.125));
+        Game.C_SetData.LetterCount = false;
+        Assert.Equal("1.23E+004", Function_World.ShowDoubleVal(12345));
+    }
+}
