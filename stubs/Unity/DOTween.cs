@@ -177,8 +177,6 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform t, float endValue, float duration) => DOScale(t, Vector3.one * endValue, duration);
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
             => DOTween.To(t, () => t.localPosition, v => t.localPosition = snapping ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v, endValue, duration, L3);
-        public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
-            => DOTween.To(t, () => t.position, v => t.position = v, endValue, duration, L3);
         public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration, bool snapping = false)
             => DOTween.To(t, () => t.anchoredPosition, v => t.anchoredPosition = snapping ? new Vector2(Mathf.Round(v.x), Mathf.Round(v.y)) : v,
                 endValue, duration, (a, b, f) => a + (b - a) * f);

@@ -120,15 +120,6 @@ namespace UnityEngine
             foreach (var c in g.comps) if (c is T t && !c.destroyed) list.Add(t);
             foreach (var child in g.tr.children) Collect(child.go, includeInactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = tr; t != null; t = t.parentTr)
-            {
-                var c = t.go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
 
         // An active object by name, or by a path "A/B" (a leading '/' means from a root object).
         public static GameObject Find(string name)
@@ -149,13 +140,6 @@ namespace UnityEngine
         {
             foreach (var go in Engine.objects) if (!go.destroyed && go.activeInHierarchy && go.tag == tag) return go;
             return null;
-        }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in Engine.objects) if (!go.destroyed && go.activeInHierarchy && go.tag == tag) list.Add(go);
-            return list.ToArray();
         }
     }
 }

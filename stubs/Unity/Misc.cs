@@ -10,12 +10,10 @@ using System.Text.Json;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 
     public static class Time
     {
         public static float deltaTime => Engine.DeltaTime;
-        public static float fixedDeltaTime => Engine.DeltaTime;
         public static float time => (float)Engine.time;
         public static int frameCount => Engine.frameCount;
     }
@@ -66,7 +64,6 @@ namespace UnityEngine
         }
         internal static void Reset() { dataFolder = null; SystemInfo.Reset(); }
         public static string persistentDataPath => DataFolder;
-        public static void Quit() => PlayerPrefs.Save();
 
         // From the current culture; the invariant culture counts as English.
         public static SystemLanguage systemLanguage
@@ -121,7 +118,7 @@ namespace UnityEngine
         }
     }
 
-    // Kept in PlayerPrefs.json in the data folder, written by Save (and Application.Quit).
+    // Kept in PlayerPrefs.json in the data folder, written by Save.
     public static class PlayerPrefs
     {
         sealed class Store
@@ -150,10 +147,7 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Clear(key); S.floats[key] = value; }
         public static void SetString(string key, string value) { Clear(key); S.strings[key] = value ?? ""; }
         public static int GetInt(string key, int defaultValue = 0) => S.ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => S.floats.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => S.strings.TryGetValue(key, out var v) ? v : defaultValue;
-        public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
-        public static void DeleteKey(string key) => Clear(key);
         public static void DeleteAll() { store = new Store(); }
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(S, opts));
     }
@@ -162,8 +156,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60;
-        public bool orthographic;
-        public float orthographicSize = 5;
         // The first enabled camera tagged MainCamera.
         public static Camera main
         {
@@ -180,7 +172,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1;
     }
 
     // Stores its parameters; no animation is played.
@@ -189,13 +180,8 @@ namespace UnityEngine
         public float speed = 1;
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
     }
 
     // Keeps what is playing and how loud; no sound is made.
@@ -205,11 +191,9 @@ namespace UnityEngine
         public float volume = 1;
         public bool loop, mute, playOnAwake = true;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip c, float volumeScale = 1) => lastOneShot = c;
     }
 
     public class Renderer : Component
@@ -232,7 +216,6 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { this.text = text ?? ""; }
         public string text { get; internal set; } = "";
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public override string ToString() => text;
     }
 }

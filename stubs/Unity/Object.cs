@@ -26,11 +26,9 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object ob ? this == ob : (o == null && destroyed);
         public override int GetHashCode() => base.GetHashCode();
-        public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
         // Takes effect at the end of the frame (after t seconds when given).
         public static void Destroy(Object obj, float t = 0) => Engine.DestroyLater(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -99,7 +97,7 @@ namespace UnityEngine
             if (st is RectTransform srt)
             {
                 var rt = dst.AddComponent<RectTransform>();
-                rt.sizeDelta = srt.sizeDelta; rt.anchorMin = srt.anchorMin; rt.anchorMax = srt.anchorMax; rt.pivot = srt.pivot;
+                rt.sizeDelta = srt.sizeDelta;
             }
             var dtr = dst.transform;
             dtr.localPosition = st.localPosition; dtr.localRotation = st.localRotation; dtr.localScale = st.localScale;

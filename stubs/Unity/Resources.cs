@@ -28,7 +28,7 @@ namespace UnityEngine
             Object result = null;
             if (type == typeof(TextAsset) || type == typeof(Object) && !File.Exists(file + ".prefab"))
             {
-                foreach (var ext in new[] { ".txt", ".json", ".bytes", ".csv" })
+                foreach (var ext in new[] { ".txt", ".json" })
                     if (File.Exists(file + ext)) { result = new TextAsset(File.ReadAllText(file + ext)) { name = leaf }; break; }
                 if (result == null && type == typeof(Object)) result = LoadGameObject(file, leaf);
             }

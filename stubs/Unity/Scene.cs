@@ -10,7 +10,6 @@ namespace UnityEngine.SceneManagement
     {
         public int buildIndex { get; internal set; }
         public string name => "Scene" + buildIndex;
-        public bool IsValid() => buildIndex >= 0;
     }
 
     public static class SceneManager
@@ -26,7 +25,6 @@ namespace UnityEngine.SceneManagement
             pending = sceneBuildIndex;
             pendingMode = mode;
         }
-        public static Scene GetActiveScene() => active;
 
         // At the start of a frame: a Single load destroys every object not kept by DontDestroyOnLoad, then
         // sceneLoaded fires.
