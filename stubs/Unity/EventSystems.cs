@@ -14,8 +14,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-        public InputButton button;
         public Vector2 position, pressPosition, delta;
     }
 
