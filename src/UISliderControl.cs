@@ -10,7 +10,7 @@ namespace RenroRex
     {
         private Scrollbar _Scrollbar;
 
-        private void SetPage(int page)
+        public void IniSelet(int page)
         {
             if (_Scrollbar == null)
             {
@@ -19,14 +19,9 @@ namespace RenroRex
             _Scrollbar.value = (float)page / (_Scrollbar.numberOfSteps - 1);
         }
 
-        public void IniSelet(int page)
-        {
-            SetPage(page);
-        }
-
         public void OnButtonClick(int page)
         {
-            SetPage(page);
+            IniSelet(page);
         }
     }
 }
