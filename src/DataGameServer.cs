@@ -368,13 +368,13 @@ namespace RenroRex
             m_Monster = 0;
             m_MonsterMax = levelData.MonterMax;
             m_Sart = false;
-            Game.C_PlayerData._World._SaveWorldSaveData();
-            Game.C_PlayerData._Play._SavePlayData();
             // If no story is queued, the type is forced back to Normal.
             if (!SetStory())
             {
                 m_Type = Enum_Level_Type.Normal;
             }
+            Game.C_PlayerData._World._SaveWorldSaveData();
+            Game.C_PlayerData._Play._SavePlayData();
         }
         public void RepeatLevel()//重复本关
         {

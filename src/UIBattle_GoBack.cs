@@ -19,7 +19,7 @@ namespace RenroRex
             CurrentUIType.UIForm_LucencyType = UIFormLucenyType.HalfLucecy;
             Game.C_Localization._AllBulitText(gameObject);
 
-            RigisterButtonObjectEvent("Btn_Pass", p => { Game.C_UI._CloseUIForms("04_UIPrefab/04_Battle/UIBattle_GoBack"); });
+            RigisterButtonObjectEvent("Btn_Pass", p => { Game.C_TempData.Battle.Pause = false; Game.C_UI._CloseUIForms("04_UIPrefab/04_Battle/UIBattle_GoBack"); });
             RigisterButtonObjectEvent("Btn_Start", p => { GOBack(); });
             Game.C_MsgEvent.AddMsgListener(EnumEvenKey.UI,p =>
             {

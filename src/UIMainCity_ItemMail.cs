@@ -288,12 +288,12 @@ namespace RenroRex
         void openGrail(int index)
         {
             Game.C_PlayerData._World._Data.m_Grail = true;
-            Game.C_PlayerData._World._SaveWorldSaveData();
             Game.C_PlayerData._World._Data.m_MailBox[5]--;
             if (Game.C_PlayerData._World._Data.m_MailBox[5] == 0)
             {
                 Game.C_PlayerData._World._Data.m_MailBox.Remove(5);
             }
+            Game.C_PlayerData._World._SaveWorldSaveData();
             Game.C_MsgEvent.SendMessage(EnumEvenKey.ItemUpData, new EvenK_V("GetGrail", 0));
             Game.C_MsgEvent.SendMessage(EnumEvenKey.ItemShow, new EvenK_V(index.ToString(), 0));
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -114,6 +115,12 @@ namespace RenroRex
             {
                 if (_StackForms.Count == 0 || _StackForms.Peek() != form)
                 {
+                    // A form under the top is hidden and taken out; the top stays shown.
+                    if (_StackForms.Contains(form))
+                    {
+                        form.Hiding();
+                        _StackForms = new Stack<BaseUIForm>(_StackForms.Where(item => item != form).Reverse());
+                    }
                     return;
                 }
                 _StackForms.Pop().Hiding();

@@ -189,7 +189,7 @@ namespace RenroRex
                 v_Result *= (1 + Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.I_GoldOutLine));
             }
             //向上取整
-            if (v_Result < 1000) { v_Result = Mathf.Max(1, (int)v_Result); }
+            if (v_Result < 1000) { v_Result = Math.Max(1, Math.Ceiling(v_Result)); }
             //存档
             if (!Show)
             {
@@ -227,7 +227,7 @@ namespace RenroRex
                 v_Result *= (1 + Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.I_GoldBoss));
             }
             //向上取整
-            if (v_Result < 1000) { v_Result = Mathf.Max(1, (int)v_Result); }
+            if (v_Result < 1000) { v_Result = Math.Max(1, Math.Ceiling(v_Result)); }
             //存档
             m_Gold += v_Result;
             //根据是否显示

@@ -16,7 +16,7 @@ public class BattleTests
 {
     // Starts a new world, marks the story of level 1 seen and the tutorial done, lets the test
     // prepare the world, saves both files, then starts again from them with a fixed random state.
-    static void StartCity(Action<WorldData> prepare = null)
+    static void StartCity(Action<WorldData> prepare = null, int random = 7)
     {
         Play.Boot();
         Play.Click("Btn_Start");
@@ -29,7 +29,7 @@ public class BattleTests
         Game.C_PlayerData._Play._SavePlayData();
         world._SaveWorldSaveData();
         Play.Boot(Play.Data);
-        UnityEngine.Random.InitState(7);
+        UnityEngine.Random.InitState(random);
         Play.Click("Btn_Start");
         Play.Wait(0.5f);
     }
@@ -118,6 +118,9 @@ public class BattleTests
         Assert.Equal(2, (int)world["m_Level"]["m_Id"]);
         Assert.Equal(3, (int)world["m_Level"]["m_MonsterMax"]);
         Assert.Equal(2, (int)Saved("SavePlay.json")["m_LevelMax"][0]);
+        // Saved as a fresh normal level; the wave monster paid 1 gold and the 200-hp boss 2.
+        Assert.Equal((int)Enum_Level_Type.Normal, (int)world["m_Level"]["m_Type"]);
+        Assert.Equal(3, (double)world["m_Gold"]);
 
         // The floor is the new area's tiles only, its map table's props stand where it says, and
         // the heroes and camera are shifted back next to them.
@@ -251,34 +254,17 @@ public class BattleTests
     [Fact]
     public void KillsLoadTriggerWeaponsAndTheCameraFollowsTheHeroOntoAMountAndBack()
     {
-        StartCity(w => w._Data.GetNewHero(12));
+        // Random state 2 picks the forest, whose map table puts a horse by the squire's place, out
+        // of Arthur's reach.
+        StartCity(w => w._Data.GetNewHero(12), 2);
         EntityBaseData arthur = Hero(1001);
         EntityBaseData squire = Hero(1012);
         CameraLookAt camera = Play.Find("MainCamera").GetComponent<CameraLookAt>();
-        Assert.Same(squire.transform, camera.LookAtTransform);
-        Assert.Equal(camera.IniLookAtPos.x + squire.transform.position.x, camera.transform.position.x, 3);
-
-        // A death is a battle event: each hero's trigger weapon gets a shot, fired at the next monster.
-        Assert.True(WaitUntil(() => Level.m_Monster == 1, 10));
-        Assert.Equal(1, TriggerAmmo(arthur));
-        Assert.Equal(1, TriggerAmmo(squire));
-        Assert.True(WaitUntil(() => TriggerAmmo(arthur) == 0 && TriggerAmmo(squire) == 0, 2));
-
-        // A horse next to the squire, out of Arthur's reach, as a map table would place it.
-        Vector3 side = (squire.transform.position - arthur.transform.position).normalized;
-        UnityEngine.Object.FindObjectOfType<UnitSpawnData>().List_UnitSpawn.Add(new UnitIniData
-        {
-            UnitId_Cfg = 5201,
-            UnitType = Enum_UnitType.Summon,
-            pos = squire.transform.position + side * 1.5f,
-        });
-        Assert.True(WaitUntil(() => camera.LookAtTransform != squire.transform, 1));
         EntityBaseData horse = camera.LookAtTransform.GetComponent<EntityBaseData>();
         Assert.Equal(5201, horse.CfgId);
         Assert.Same(squire, horse.MountMaster);
         Assert.Equal(Enum_Unit_State.Sleep, squire.M_State);
         Assert.False(squire.GetComponent<EntityUnderFireData>().HPBar.gameObject.activeSelf);
-        Play.Wait(0.1f);
         Assert.Equal(camera.IniLookAtPos.x + horse.transform.position.x, camera.transform.position.x, 3);
 
         // The horse's time ends: the squire gets off and the camera comes back to him.
@@ -286,5 +272,13 @@ public class BattleTests
         Assert.Same(squire.transform, camera.LookAtTransform);
         Assert.Equal(Enum_Unit_State.Normal, squire.M_State);
         Assert.True(squire.GetComponent<EntityUnderFireData>().HPBar.gameObject.activeSelf);
+        Play.Wait(0.1f);
+        Assert.Equal(camera.IniLookAtPos.x + squire.transform.position.x, camera.transform.position.x, 3);
+
+        // A death is a battle event: each hero's trigger weapon gets a shot, fired at the next monster.
+        Assert.True(WaitUntil(() => Level.m_Monster == 1, 10));
+        Assert.Equal(1, TriggerAmmo(arthur));
+        Assert.Equal(1, TriggerAmmo(squire));
+        Assert.True(WaitUntil(() => TriggerAmmo(arthur) == 0 && TriggerAmmo(squire) == 0, 2));
     }
 }

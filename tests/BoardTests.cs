@@ -148,7 +148,7 @@ public class BoardMoveTests
     [Fact]
     public void WallsStayPutAndPiecesNeverShareACell()
     {
-        World.New(2);
+        World.New(3);
         World.PastStory();
         World.PastTutorial();
         World.Maze("ChessAdd", 5);
@@ -271,6 +271,26 @@ public class WorldEventTests
             Assert.Equal(button == "Btn_OK" ? new[] { cfg.WorldEvenId } : new int[0], sent.Take(1));
         }
         Assert.Equal(2, Game.GameMod);
+
+        // Offer 19 opens the hall of heroes up to hero 12.
+        void Offer(int id)
+        {
+            for (int i = 0; i < 1000 && fairy != id; i++)
+            {
+                if (Play.Find("UIBattle_SeletFairy(Clone)") != null) Play.Click("Btn_Exit");
+                World.Event(100);
+            }
+        }
+        Offer(19);
+        Play.Click("Btn_OK");
+        Assert.Equal(12, World.P.m_HeroGetId);
+        // Offer 17, from level 4, opens the return over it, and the offer closes under it.
+        Game.C_PlayerData._World._Data.m_Level.m_Id = 4;
+        Offer(17);
+        Play.Click("Btn_OK");
+        Assert.Null(Play.Find("UIBattle_SeletFairy(Clone)"));
+        Assert.NotNull(Play.Find("UIBattle_GoBack(Clone)/Btn_Start"));
+        Assert.True(Game.C_TempData.Battle.Pause);
     }
 
     [Fact]
@@ -458,6 +478,7 @@ public class MailTests
         Assert.Empty(World.W.m_MailBox);
         Assert.True(Play.Find("SkillGrail_Item(Clone)/Btn_Icon").GetComponent<Button>().interactable);
         Assert.Contains("\"m_Grail\":true", File.ReadAllText(Path.Combine(Play.Data, "SaveWorld.json")));
+        Assert.Empty(Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(Play.Data, "SaveWorld.json")))["m_MailBox"]);
     }
 
     [Fact]
@@ -614,8 +635,11 @@ public class PrestigeTests
         Assert.True(World.W.m_Grail);
         Assert.Equal(0, World.P.m_Runes);
         Assert.Equal(new[] { 1, 11 }, World.W.m_Follow.Keys.OrderBy(k => k));
-        // Holding the grail, the fairy's return offer can be declined too.
+        // Holding the grail, the fairy's return offer can be declined too, and the battle goes on.
         World.Event(115);
-        Assert.NotNull(Play.Find("Btn_Pass"));
+        Assert.True(Game.C_TempData.Battle.Pause);
+        Play.Click("Btn_Pass");
+        Assert.Null(Play.Find("UIBattle_GoBack(Clone)"));
+        Assert.False(Game.C_TempData.Battle.Pause);
     }
 }

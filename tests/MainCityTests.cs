@@ -445,15 +445,15 @@ public class MainCityTests
         Play.Click("Btn_Start");
         Play.Wait(0.1f);
         // One hero, 3600 s: one monster per 900 s; each pays 1% of a level-1 monster's 100 hp,
-        // and the game's float 0.01f makes 4 x 100 x 0.01f = 3.99999.., cut to 3.
+        // and the game's float 0.01f makes 4 x 100 x 0.01f = 3.99999.., rounded up to 4.
         Assert.Equal(Game.C_Localization.BulitText(161, new[] { "1", "0" }), Play.Text("OutDes"));
         Assert.Equal(Game.C_Localization.BulitText(162, new[] { "4" }), Play.Text("MonsterKill"));
-        Assert.Equal("3", Play.Text("GoldNum"));
+        Assert.Equal("4", Play.Text("GoldNum"));
         double gold = World.m_Gold;
         Play.Click("Btn_Get");
-        Assert.Equal(gold + 3, World.m_Gold);
+        Assert.Equal(gold + 4, World.m_Gold);
         Assert.Null(Active("UIBattle_OutAward(Clone)"));
-        Assert.Equal(gold + 3, (double)Saved("SaveWorld")["m_Gold"]);
+        Assert.Equal(gold + 4, (double)Saved("SaveWorld")["m_Gold"]);
     }
 
     [Fact]
@@ -465,11 +465,11 @@ public class MainCityTests
         Play.Click("Btn_Start");
         Play.Wait(0.1f);
         double gold = World.m_Gold;
-        // Ten times the kills: 40 x 100 x 0.01f = 39.99.., cut to 39.
+        // Ten times the kills: 40 x 100 x 0.01f = 39.99.., rounded up to 40.
         Play.Click("Btn_AdsGet");
-        Assert.Equal(gold + 39, World.m_Gold);
+        Assert.Equal(gold + 40, World.m_Gold);
         Assert.Null(Active("UIBattle_OutAward(Clone)"));
-        Assert.Equal(gold + 39, (double)Saved("SaveWorld")["m_Gold"]);
+        Assert.Equal(gold + 40, (double)Saved("SaveWorld")["m_Gold"]);
 
         Play.Boot(Play.Data);
         Game.C_SetData.LastLogonTime = DateTime.Now.AddSeconds(-59).ToString();

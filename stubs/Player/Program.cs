@@ -61,20 +61,24 @@ public static class Program
 
     // The first active object, depth-first over all roots, named path (pooled objects have names
     // like 13_Chess/01_Unit), else named the path's first part with an active child chain named by
-    // the rest.
+    // the rest. A first part ending in #N takes the N-th such object in screen order.
     public static GameObject Find(string path)
     {
         foreach (var parts in new[] { new[] { path }, path.Split('/') })
+        {
+            int n = 1, hash = parts[0].LastIndexOf('#');
+            if (hash > 0 && int.TryParse(parts[0].Substring(hash + 1), out int nth)) (n, parts[0]) = (nth, parts[0].Substring(0, hash));
             foreach (var root in Engine.Roots())
             {
-                var found = Find(root.transform, parts);
+                var found = Find(root.transform, parts, ref n);
                 if (found != null) return found;
             }
+        }
         Console.WriteLine("no active object named " + path);
         return null;
     }
 
-    static GameObject Find(Transform t, string[] parts)
+    static GameObject Find(Transform t, string[] parts, ref int n)
     {
         if (!t.gameObject.activeInHierarchy) return null;
         if (t.name == parts[0])
@@ -87,11 +91,11 @@ public static class Program
                     if (c.name == parts[i] && c.gameObject.activeInHierarchy) { next = c; break; }
                 cur = next;
             }
-            if (cur != null) return cur.gameObject;
+            if (cur != null && --n == 0) return cur.gameObject;
         }
         foreach (Transform c in t)
         {
-            var found = Find(c, parts);
+            var found = Find(c, parts, ref n);
             if (found != null) return found;
         }
         return null;
