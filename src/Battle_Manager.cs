@@ -26,6 +26,7 @@ namespace RenroRex
 		private int				m_Off_Z ;	//Z轴偏移值
 		private int				m_Off_X ;	//X轴偏移值
 		private bool			m_SceneMove ;
+		private Coroutine		m_IniMonster ;	//等待中的生成怪
 
 		public Transform	ShadowPlane ;
 		public Light		ShadowLight ;
@@ -157,10 +158,11 @@ namespace RenroRex
 				p.M_State		= Enum_Unit_State.Dead;
 			}
 			List_MonsterEntity.Clear();
+			if(m_IniMonster!=null) StopCoroutine(m_IniMonster);
 			//特殊关不生成怪
 			if(levelData.m_Type!=Enum_Level_Type.Stroy)
 			{
-				StartCoroutine(IniMonstEnity(levelData));
+				m_IniMonster	= StartCoroutine(IniMonstEnity(levelData));
 			}
 		}
 

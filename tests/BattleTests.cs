@@ -147,7 +147,7 @@ public class BattleTests
         // Saved during a boss fight: the level comes back as a repeat level.
         StartCity(w =>
         {
-            w._Data.m_Level.m_Type = Enum_Level_Type.Boss;
+            w._Data.m_Level = new LevelData(1, 1, Enum_Level_Type.Boss, 2);
             w._Data.m_Follow[1].M_Level = 20;
             w._Data.m_World_Att[(int)Enum_Battle_Att.P_BossTime] = 1;
         });
@@ -159,7 +159,7 @@ public class BattleTests
         // A kill on a repeat level counts nothing and brings the next monster of the same level.
         Assert.True(WaitUntil(() => Units(2).Count == 0, 10));
         Play.Wait(0.5f);
-        Assert.Equal(0, Level.m_Monster);
+        Assert.Equal(2, Level.m_Monster);
         Assert.Equal(1, Level.m_Id);
         Assert.NotEqual(2101, Assert.Single(Units(2)).CfgId);
 
@@ -179,9 +179,14 @@ public class BattleTests
         Play.Wait(0.5f);
         Assert.NotEqual(2101, Assert.Single(Units(2)).CfgId);
 
-        // Leaving the boss by the button ends it the same way, without the tip.
+        // Called just after a wave's kill, before that wave's next monster comes, only the boss
+        // comes. Leaving it by the button ends it the same way, without the tip.
+        Assert.True(WaitUntil(() => Units(2).Count == 0, 10));
+        Play.Wait(0.1f);
         Play.Click("Btn_Boss");
         Play.Wait(0.5f);
+        Assert.Equal(1, Level.m_Id);
+        Assert.Equal(2101, Assert.Single(Units(2)).CfgId);
         int tips = Texts("14_UIText/Text_Tip").Count;
         Play.Click("Btn_GoAway");
         Play.Wait(0.5f);
