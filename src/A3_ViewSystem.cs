@@ -132,9 +132,7 @@ namespace RenroRex
             }
             int layer = 1 << 10 | 1 << 9 | 1 << 12;//0 敌方
             Vector3 fwd = item._Transform.TransformDirection(Vector3.forward);
-            // The ray length is scaled by deltaTime, so at 60 fps a range of 60 reaches only about
-            // 1 unit.
-            RaycastHit[] hits = Physics.RaycastAll(item._Transform.position, fwd, item._ViewData.M_Ray_Range* deltaTime, layer);
+            RaycastHit[] hits = Physics.RaycastAll(item._Transform.position, fwd, item._ViewData.M_Ray_Range, layer);
             if (hits.Length == 0)
             {
                 return;

@@ -101,7 +101,7 @@ namespace RenroRex
         /// <param name="delHandle"></param>
         protected void RigisterButton(string buttonName, UnityEngine.Events.UnityAction delHandle)
         {
-            Button btnTtem = UnityHelps.FindTheChild(this.gameObject, buttonName).GetComponent<Button>();
+            Button btnTtem = UnityHelps.FindTheChild(this.gameObject, buttonName)?.GetComponent<Button>();
             if (null != btnTtem)
             {
                 // AddListener appends, so registering the same button twice runs the handler

@@ -20,7 +20,7 @@ namespace RenroRex
 
         protected void RigisterButton(string buttonName, UnityAction delHandle)
         {
-            Button btn = UnityHelps.FindTheChild(this.gameObject, buttonName).GetComponent<Button>();
+            Button btn = UnityHelps.FindTheChild(this.gameObject, buttonName)?.GetComponent<Button>();
             if (null != btn)
             {
                 btn.onClick.AddListener(delHandle);

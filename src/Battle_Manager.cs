@@ -174,7 +174,7 @@ namespace RenroRex
 			// The hit count is capped by the number of followers. HeroHitReceipt counts it down to
 			// zero before sending ChessEffectFinish, so this number has to match the effects
 			// actually triggered.
-			m_HeroHit		= Mathf.Min(data.Arg1,Game.C_PlayerData._World._Data.m_Follow.Count);	//发动特效小将数量
+			m_HeroHit		= Mathf.Max(1,Mathf.Min(data.Arg1,Game.C_PlayerData._World._Data.m_Follow.Count));	//发动特效小将数量
 
 			if(m_HeroHit>1)
 			{
@@ -189,7 +189,7 @@ namespace RenroRex
 				_RandomHero= Game.C_RandSeed.Array_RandSelet(_Group,false,(m_HeroHit-1));
 			}
 			// Slot 1 is always included and was excluded from the random pick above. The total
-			// therefore stays at m_HeroHit; if m_HeroHit is 0 or 1, only slot 1 fires.
+			// therefore stays at m_HeroHit, at least 1; if m_HeroHit is 1, only slot 1 fires.
 			_RandomHero.Add(1);//必定有1号位
 			for(var i=0;i<_RandomHero.Count;i++)
 			{

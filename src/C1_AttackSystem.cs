@@ -216,7 +216,8 @@ namespace RenroRex
         /// <param name="item"></param>
         void AttackArea(Components item, int carp, EntityBaseData _BaseData)
         {
-            foreach (var itemTarget in item.EntityAttack.Target_All)
+            // A copy: a wall among the targets clears Target_All for the reflected shot.
+            foreach (var itemTarget in item.EntityAttack.Target_All.ToArray())
             {
                 Debug.Log("伤害公式模块");
                 DamageFunction(item, itemTarget, carp, _BaseData);

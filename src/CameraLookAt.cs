@@ -41,6 +41,7 @@ namespace RenroRex
             if (LookAtTransform.position.z - transform.position.z > 0.01f)
             {
                 transform.position = this.IniLookAtPos + new Vector3(LookAtTransform.position.x, 0, LookAtTransform.position.z);
+                deltaPos = Vector3.zero;
             }
         if (Num>0)
         {
@@ -49,6 +50,12 @@ namespace RenroRex
             deltaPos = Random.insideUnitSphere/ Level;
             transform.localPosition += deltaPos;
             Num--;
+            // The last offset is taken off when the shake ends.
+            if (Num == 0)
+            {
+                transform.localPosition -= deltaPos;
+                deltaPos = Vector3.zero;
+            }
         }
         }
     }

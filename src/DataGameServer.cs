@@ -126,10 +126,10 @@ namespace RenroRex
             Game.C_PlayerData._World._Data.C_Gold_Cost(_LevelUp_Cost) ;
             M_Level += num;
             // Skill slot thresholds by hero level. The next slot unlocks once the level reaches
-            // the entry indexed by the number of learned skills, and only one slot is queued per
-            // call even if several thresholds are passed.
+            // the entry indexed by the number of unlocked slots, learned and pending, and only one
+            // slot is queued per call even if several thresholds are passed.
             List<int> skillLevel = new List<int>() {0,20,50,100,200,500};
-            if (M_HeroSkill.Count+M_LearnSkill.Count < skillLevel.Count && M_Level >= skillLevel[M_HeroSkill.Count])
+            if (M_HeroSkill.Count+M_LearnSkill.Count < skillLevel.Count && M_Level >= skillLevel[M_HeroSkill.Count+M_LearnSkill.Count])
             {
                 M_LearnSkill.Add(Game.C_CfgData.DataCfg_Hero[M_CfgId].HeroSkill[M_HeroSkill.Count+M_LearnSkill.Count]);
             }

@@ -22,7 +22,7 @@ public class DotweenUIAlpha : MonoBehaviour
     }
     /// <summary>
     /// The colour is read once in Awake. Each enable resets alpha to iniAlpha and starts a new
-    /// fade; with loop it fades back and forth forever.
+    /// fade; with loop it fades back and forth until disabled.
     /// </summary>
     private void OnEnable()
     {
@@ -33,6 +33,10 @@ public class DotweenUIAlpha : MonoBehaviour
         {
             go.SetLoops(-1, LoopType.Yoyo);
         }
+    }
+    private void OnDisable()
+    {
+        DOTween.Kill(GetComponent<Image>());
     }
 }
 }

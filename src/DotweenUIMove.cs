@@ -23,5 +23,9 @@ public class DotweenUIMove : MonoBehaviour
             go.SetLoops(-1);
         }
     }
+    private void OnDisable()
+    {
+        DOTween.Kill(GetComponent<RectTransform>());
+    }
 }
 }

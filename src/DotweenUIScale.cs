@@ -27,5 +27,9 @@ public class DotweenUIScale :MonoBehaviour
             go.SetLoops(-1);
         }
     }
+    private void OnDisable()
+    {
+        DOTween.Kill(GetComponent<RectTransform>());
+    }
 }
 }

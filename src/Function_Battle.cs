@@ -499,6 +499,7 @@ namespace RenroRex
 			baseData.M_NormalWeapon.Work = false;
 			baseData.M_NormalWeapon.AutoDestroy = true;
 			baseData.M_NormalWeapon = baseData.M_BaseWeapon;
+			baseData.M_NormalWeapon.Work = true;
 		}
         #endregion
 
@@ -528,7 +529,7 @@ namespace RenroRex
             {
                 baseData.M_AnimState = Enum_UnitAnim.Attack;
             }
-            else if (baseData.M_Order_Piont._OderType == Enum_Unit_State.Normal)
+            else if (baseData.M_Order_Piont._OderType == Enum_Unit_State.Move)
             {
                 baseData.M_AnimState = Enum_UnitAnim.Move;
             }

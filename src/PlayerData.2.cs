@@ -77,6 +77,7 @@ namespace RenroRex
         public void C_Runes_Get(double val)
         {
             m_Runes += val;
+            m_SumRunes += val;
             // Index 3 is the runes red dot; m_RedTip must hold at least 4 entries.
             m_RedTip[3] = 1;
             C_PlayerData._Play._SavePlayData();
@@ -84,8 +85,6 @@ namespace RenroRex
             C_UI._ShowItem(Vector2.zero, "Runes");
             C_MsgEvent.SendMessage(EnumEvenKey.ItemUpData, new EvenK_V("GetRunes", 0));
             C_MsgEvent.SendMessage(EnumEvenKey.RedTip, new EvenK_V("RedTip", 0));
-            // The total is raised after saving, so the stored total lags until the next save.
-            m_SumRunes += val;
         }
         //花掉钻石
         public void C_Gem_Cost(int val)
@@ -120,12 +119,11 @@ namespace RenroRex
         public void C_Gem_Get(int val)
         {
             m_Gem += val;
+            m_SumGem += val;
             C_PlayerData._Play._SavePlayData();
             C_UI._ShowAtt(Vector2.zero, 1101, val);
             C_UI._ShowItem(Vector2.zero, "Gem");
             C_MsgEvent.SendMessage(EnumEvenKey.ItemUpData, new EvenK_V("GetGem", 0));
-            // Added after saving, like the runes total.
-            m_SumGem += val;
         }
 
 

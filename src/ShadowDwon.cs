@@ -7,9 +7,8 @@ public class ShadowDwon : MonoBehaviour
     private float IniPosY;
     private void Awake()
     {
-        // Stores the local y but compares and writes world y, pinning the world height to that
-        // value.
-        IniPosY = transform.localPosition.y;
+        // Pins the world height to the one the shadow starts at.
+        IniPosY = transform.position.y;
     }
     void LateUpdate()
     {

@@ -29,7 +29,8 @@ namespace RenroRex
         }
     }
     /// <summary>
-    /// The first instance survives scene loads; any later copy destroys its whole GameObject.
+    /// The first instance survives scene loads, also when Instance found it before this Awake; any
+    /// later copy destroys its whole GameObject.
     /// </summary>
     public virtual void Awake()
     {
@@ -38,7 +39,7 @@ namespace RenroRex
         {
             _Instance = this as T;
         }
-        else
+        else if (_Instance != this)
         {
             Destroy(this.gameObject);
         }

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace RenroRex
@@ -69,22 +70,20 @@ namespace RenroRex
         }
 
         /// <summary>
-        /// Returns the raw lines of the resource at CfgPath + name, with no extension, as
-        /// Resources.Load expects. Lines are split on '\n' only, so any '\r' stays on the end of
-        /// each line.
+        /// Returns the lines of the resource at CfgPath + name, with no extension, as
+        /// Resources.Load expects. '\r' is dropped and a newline at the end adds no line.
         /// </summary>
         private string[] GetData(string name)
         {
             Debug.Log("配置文件加载 =" + name);
             string p = CfgPath + name;
-            TextAsset tt = null;
-            // Keeps calling Resources.Load until it returns an asset, so this method, and so the
-            // constructor, does not return while the resource cannot be loaded.
-            while (tt==null)
+            TextAsset tt = Resources.Load<TextAsset>(p);
+            // A missing table stops the loading with an error.
+            if (tt==null)
             {
-                tt = Resources.Load<TextAsset>(p);
+                throw new System.IO.FileNotFoundException("配置文件缺失 =" + p);
             }
-            return tt.ToString().Split('\n');
+            return tt.ToString().Replace("\r", "").TrimEnd('\n').Split('\n');
         }
 
         /// <summary>
@@ -94,7 +93,7 @@ namespace RenroRex
         {
             string[] datas = GetData("Cfg_Achieve");
             // The first four lines (0 to 3) are header rows and are skipped. Every later line is
-            // parsed, a blank one included, and a cell that is not a number throws
+            // parsed, a blank one before the last included, and a cell that is not a number throws
             // FormatException.
             for (int i = 4; i < datas.Length; i++)
             {
@@ -166,14 +165,12 @@ namespace RenroRex
                 d.Name = Int32.Parse(data[j++]);//名字
                 d.Des = Int32.Parse(data[j++]);//描述
                 d.MaxLevel = Int32.Parse(data[j++]);//最大等级
-                // float.Parse uses the current culture, so the decimal separator in the table must
-                // match that culture's separator.
-                d.UpAtt = float.Parse(data[j++]);//提升属性
+                d.UpAtt = float.Parse(data[j++], CultureInfo.InvariantCulture);//提升属性
                 d.UpAtt2_Type = Int32.Parse(data[j++]);//提升属性二 BUFF类型
-                d.UpAtt2_Vall = float.Parse(data[j++]);//提升属性二 数值
-                d.Arg_1 = float.Parse(data[j++]);//系数1
-                d.Arg_2 = float.Parse(data[j++]);//系数2
-                d.Arg_3 = float.Parse(data[j++]);//系数3
+                d.UpAtt2_Vall = float.Parse(data[j++], CultureInfo.InvariantCulture);//提升属性二 数值
+                d.Arg_1 = float.Parse(data[j++], CultureInfo.InvariantCulture);//系数1
+                d.Arg_2 = float.Parse(data[j++], CultureInfo.InvariantCulture);//系数2
+                d.Arg_3 = float.Parse(data[j++], CultureInfo.InvariantCulture);//系数3
                 DataCfg_Artifact.Add(d.Id, d);
             }
         }
@@ -200,9 +197,9 @@ namespace RenroRex
                 d.FlyType = Int32.Parse(data[j++]);//数字飘字 1_显示 2_不显示 3_双击
                 // Per the column note: 0 turns crit text off, 1 turns it on.
                 d.CritFly = Int32.Parse(data[j++]);//暴击飘字0_关闭 1_打开
-                d.Crit = float.Parse(data[j++]);//暴击率
-                d.LifeSteal = float.Parse(data[j++]);//吸血率
-                d.Frozen = float.Parse(data[j++]);//冰冻
+                d.Crit = float.Parse(data[j++], CultureInfo.InvariantCulture);//暴击率
+                d.LifeSteal = float.Parse(data[j++], CultureInfo.InvariantCulture);//吸血率
+                d.Frozen = float.Parse(data[j++], CultureInfo.InvariantCulture);//冰冻
                 DataCfg_Attack_Damage.Add(d.Id, d);
             }
         }
@@ -224,7 +221,7 @@ namespace RenroRex
                 d.SummonRand = Int32.Parse(data[j++]);//召唤初速度随机
                 d.SendType = Int32.Parse(data[j++]);//发射类型
                 d.Multiple = Int32.Parse(data[j++]);//发射倍数
-                d.Offset = float.Parse(data[j++]);//发射偏移
+                d.Offset = float.Parse(data[j++], CultureInfo.InvariantCulture);//发射偏移
                 d.Angle = Int32.Parse(data[j++]);//发射弧度
                 d.AngleRand = Int32.Parse(data[j++]);//发射弧度随机值
                 DataCfg_Attack_Summon.Add(d.Id, d);
@@ -340,19 +337,19 @@ namespace RenroRex
                 d.Type = Int32.Parse(data[j++]);//类型
                 d.Prefab = (data[j++]);//预制
                 d.Class = Int32.Parse(data[j++]);//分类
-                d.Size = float.Parse(data[j++]);//身体大小
-                d.ViewRange = float.Parse(data[j++]);//视野范围
-                d.ViewTime = float.Parse(data[j++]);//视野时间
+                d.Size = float.Parse(data[j++], CultureInfo.InvariantCulture);//身体大小
+                d.ViewRange = float.Parse(data[j++], CultureInfo.InvariantCulture);//视野范围
+                d.ViewTime = float.Parse(data[j++], CultureInfo.InvariantCulture);//视野时间
                 d.TypeRange = Int32.Parse(data[j++]);//范围类型
-                d.RayX = float.Parse(data[j++]);//范围距离
-                d.RayRange = float.Parse(data[j++]);//范围大小
+                d.RayX = float.Parse(data[j++], CultureInfo.InvariantCulture);//范围距离
+                d.RayRange = float.Parse(data[j++], CultureInfo.InvariantCulture);//范围大小
                 d.SubEntity = Array.ConvertAll(data[j++].Split('|'), s => Int32.Parse(s));//后续实体
                 d.DeadEntity = Array.ConvertAll(data[j++].Split('|'), s => Int32.Parse(s));//死亡实体
                 d.Sleep = Int32.Parse(data[j++]);//休眠
                 d.MountMaster = Int32.Parse(data[j++]);//绑定主人
                 d.DeadDrop = Int32.Parse(data[j++]);//死亡掉落
                 // This cell is parsed as a float, unlike the integer flags around it.
-                d.SleepWeapon = float.Parse(data[j++]);//不休眠武器
+                d.SleepWeapon = float.Parse(data[j++], CultureInfo.InvariantCulture);//不休眠武器
                 d.Redeem = Int32.Parse(data[j++]);//镇魂
                 d.Divine = Int32.Parse(data[j++]);//神力
                 d.Shield = Int32.Parse(data[j++]);//护盾
@@ -361,12 +358,12 @@ namespace RenroRex
                 d.Dialogue = Int32.Parse(data[j++]);//对话
                 d.TipName = Int32.Parse(data[j++]);//提示名称
                 d.TipDas = Int32.Parse(data[j++]);//提示描述
-                d.Life = float.Parse(data[j++]);//寿命
+                d.Life = float.Parse(data[j++], CultureInfo.InvariantCulture);//寿命
                 d.RotSpeed = Int32.Parse(data[j++]);//转向速度
                 d.JumpSpeed = Int32.Parse(data[j++]);//跳跃速度
                 d.TrackSpeed = Int32.Parse(data[j++]);//追踪速度
-                d.TrackStartTime = float.Parse(data[j++]);//追踪开始时间
-                d.TrackTime = float.Parse(data[j++]);//追踪时间
+                d.TrackStartTime = float.Parse(data[j++], CultureInfo.InvariantCulture);//追踪开始时间
+                d.TrackTime = float.Parse(data[j++], CultureInfo.InvariantCulture);//追踪时间
                 d.PathFind = Int32.Parse(data[j++]);//路径寻找
                 d.TargetMove = Int32.Parse(data[j++]);//目标移动
                 d.MoveType = Int32.Parse(data[j++]);//移动类型
@@ -393,10 +390,10 @@ namespace RenroRex
                 d.Name = Int32.Parse(data[j++]);//名字
                 d.Des = Int32.Parse(data[j++]);//描述
                 d.HeroClass = Int32.Parse(data[j++]);//英雄分类
-                d.Damage_Val = double.Parse(data[j++]);//伤害初值
-                d.Damage_Arg = float.Parse(data[j++]);//伤害系数
-                d.Cost_Val = double.Parse(data[j++]);//冷却初值
-                d.Cost_Arg = float.Parse(data[j++]);//冷却系数
+                d.Damage_Val = double.Parse(data[j++], CultureInfo.InvariantCulture);//伤害初值
+                d.Damage_Arg = float.Parse(data[j++], CultureInfo.InvariantCulture);//伤害系数
+                d.Cost_Val = double.Parse(data[j++], CultureInfo.InvariantCulture);//冷却初值
+                d.Cost_Arg = float.Parse(data[j++], CultureInfo.InvariantCulture);//冷却系数
                 d.Icon = Array.ConvertAll(data[j++].Split('|'), s => Int32.Parse(s));//头像
                 d.HeroSkill = Array.ConvertAll(data[j++].Split('|'), s => Int32.Parse(s));//英雄技能
                 d.Enity = Array.ConvertAll(data[j++].Split('|'), s => Int32.Parse(s));//英雄实体
@@ -421,7 +418,7 @@ namespace RenroRex
                 d.Icon = Int32.Parse(data[j++]);//图标
                 d.SkillType = Int32.Parse(data[j++]);//技能类型
                 d.EffectArg = Int32.Parse(data[j++]);//效果系数
-                d.ArgVal = double.Parse(data[j++]);//效果内容
+                d.ArgVal = double.Parse(data[j++], CultureInfo.InvariantCulture);//效果内容
                 d.learnLevel = Int32.Parse(data[j++]);//解锁等级
                 DataCfg_HeroSkill.Add(d.Id, d);
             }
@@ -431,8 +428,7 @@ namespace RenroRex
         /// </summary>
         void LoadCfg_Language()
         {
-            // The column order is fixed: id, then nine language columns. Japanese is the last
-            // column, so its text keeps any trailing '\r' from the line split.
+            // The column order is fixed: id, then nine language columns.
             string[] datas = GetData("Cfg_Language");
             for (int i = 4; i < datas.Length; i++)
             {
@@ -457,8 +453,6 @@ namespace RenroRex
         /// </summary>
         void LoadCfg_Level()
         {
-            // Maps is the last column and is split as strings, so its last element keeps any
-            // trailing '\r' from the line split.
             string[] datas = GetData("Cfg_Level");
             for (int i = 4; i < datas.Length; i++)
             {
@@ -537,7 +531,7 @@ namespace RenroRex
                 d.BuffLevelAddTime = Int32.Parse(data[j++]);//BUFF等级提高时长
                 d.BuffAttAddTime = Int32.Parse(data[j++]);//BUFF属性增加时间
                 d.BuffAttType = Array.ConvertAll(data[j++].Split('|'), s => Int32.Parse(s));//BUFF属性类型
-                d.BuffAttVal = Array.ConvertAll(data[j++].Split('|'), s => float.Parse(s));//BUFF属性数值
+                d.BuffAttVal = Array.ConvertAll(data[j++].Split('|'), s => float.Parse(s, CultureInfo.InvariantCulture));//BUFF属性数值
                 d.UesType = Int32.Parse(data[j++]);//使用消耗类型
                 d.UesVal = Int32.Parse(data[j++]);//使用消耗数值
                 d.UesAttVal = Int32.Parse(data[j++]);//使用消耗属性值
@@ -565,7 +559,7 @@ namespace RenroRex
                 d.Audio = Int32.Parse(data[j++]);//音频
                 d.SkillIcon = Int32.Parse(data[j++]);//技能图标
                 d.AnimType = Array.ConvertAll(data[j++].Split('|'), s => Int32.Parse(s));//动画类型
-                d.CoolDown = float.Parse(data[j++]);//冷却
+                d.CoolDown = float.Parse(data[j++], CultureInfo.InvariantCulture);//冷却
                 d.NumNeed = Int32.Parse(data[j++]);//最小需要触发数
                 d.Num = Int32.Parse(data[j++]);//最大需要触发数
                 d.SelfTrigger = Int32.Parse(data[j++]);//自身触发
@@ -599,7 +593,7 @@ namespace RenroRex
                 Cfg_Weapon_Ammo d = new Cfg_Weapon_Ammo();
                 d.Id = Int32.Parse(data[j++]);//ID
                 d.Name = (data[j++]);//名字
-                d.CoolDown = float.Parse(data[j++]);//冷却时间
+                d.CoolDown = float.Parse(data[j++], CultureInfo.InvariantCulture);//冷却时间
                 d.NumNeed = Int32.Parse(data[j++]);//最小需要触发数
                 d.Num = Int32.Parse(data[j++]);//最大需要触发数
                 d.AutoDestroy = Int32.Parse(data[j++]);//命中自动彻毁
@@ -660,8 +654,7 @@ namespace RenroRex
         /// </summary>
         void LoadCfg_World_Even()
         {
-            // Rand is parsed as a float and DicVal as a double. Both follow the current culture's
-            // decimal separator.
+            // Rand is parsed as a float and DicVal as a double, with '.' as the decimal separator.
             string[] datas = GetData("Cfg_World_Even");
             for (int i = 4; i < datas.Length; i++)
             {
@@ -670,12 +663,12 @@ namespace RenroRex
                 Cfg_World_Even d = new Cfg_World_Even();
                 d.Id = Int32.Parse(data[j++]);//Id
                 d.Name = (data[j++]);//名字
-                d.Rand = float.Parse(data[j++]);//随机权
+                d.Rand = float.Parse(data[j++], CultureInfo.InvariantCulture);//随机权
                 d.EvenId = Int32.Parse(data[j++]);//事件Id
                 d.WorldEvenId = Int32.Parse(data[j++]);//世界事件Id
                 d.DicKey = Int32.Parse(data[j++]);//字典键值
                 d.Val = Int32.Parse(data[j++]);//替换值
-                d.DicVal = double.Parse(data[j++]);//字典替换值
+                d.DicVal = double.Parse(data[j++], CultureInfo.InvariantCulture);//字典替换值
                 DataCfg_World_Even.Add(d.Id, d);
             }
         }

@@ -24,6 +24,7 @@ namespace RenroRex
         public Transform HitShow;
         public Text HitDamage;
         private double sumHitDamage;
+        private Coroutine closedHit;
         void Awake()
         {
             CurrentUIType.UIForms_Type = UIFormType.Normal;
@@ -75,9 +76,8 @@ namespace RenroRex
 
                 if (p.Key == "ClosedHit")
                 {
-                    // Every ClosedHit message starts its own 1.5-second reset, and a reset clears
-                    // the running sum even if new hits arrived in the meantime.
-                    StartCoroutine(ClosedHitDamge());
+                    // Every ClosedHit message starts its own 1.5-second reset; a new hit stops it.
+                    closedHit = StartCoroutine(ClosedHitDamge());
                 }
                 if (p.Key == "ShowHitDamge")
                 {
@@ -101,6 +101,7 @@ namespace RenroRex
         }
         void ShowHitDamge(double val)
         {
+            if (closedHit != null) StopCoroutine(closedHit);
             HitShow.gameObject.SetActive(true);
             // Hit damage adds up until the next reset, so the panel shows the combined total.
             sumHitDamage += val;

@@ -21,8 +21,8 @@ namespace RenroRex
         public Transform Selet_Level;
 
         /// <summary>
-        /// Used as the carousel step count in Update; it must equal the number of items created for
-        /// snapping to line up.
+        /// Used as the carousel step count in Update; IniLevel_Item sets it to the number of items
+        /// created, so snapping lines up.
         /// </summary>
         int childNum = 5;
         bool imageShow = true;
@@ -41,7 +41,7 @@ namespace RenroRex
             RigisterButtonObjectEvent("Btn_Selet", p =>
             {
                 Game.C_UI._CloseUIForms("04_UIPrefab/02_MainCity/UIMainCity_Level_Selet");
-                Game.C_MsgEvent.SendMessage(EnumEvenKey.UI, new EvenK_V("SeletLevel", 0));
+                Game.C_MsgEvent.SendMessage(EnumEvenKey.UI, new EvenK_V("SeletLevel", _Selet_Level));
             });
         }
 
@@ -94,6 +94,7 @@ namespace RenroRex
 
             level_Item = new List<Transform>();
             int num = Game.C_CfgData.DataCfg_Setting[10].Val;
+            childNum = num;
             for (int j = 0; j < num; j++)
             {
                 Transform item = Instantiate(Level_Prefab);
@@ -116,6 +117,7 @@ namespace RenroRex
         {
             // Config levels are 1-based; the lookup throws for an index that has no level entry.
             var level = Game.C_CfgData.DataCfg_Level[indexTarget + 1];
+            Level_Name_Text.text = level.Id.ToString();
             Level_Name.DOScale(Vector3.one, 0.2f).SetEase(Ease.OutBounce);
         }
         void ColseName()

@@ -35,7 +35,7 @@ namespace RenroRex {
 
         /// <summary>
         /// Types 3 and 4 show the hero's icon and need heroId in the follow dictionary; type 3 also
-        /// shows the medal bonus. Other types leave path empty before the load.
+        /// shows the medal bonus. Other types keep the icon that Show_Item gave them.
         /// </summary>
         void ShowOpenItem(int heroId) {
             Particle.gameObject.SetActive(false);
@@ -50,7 +50,9 @@ namespace RenroRex {
             } else if (itemType == 5) {
                 path = "03_ItemPrefab/Item_5";
             }
-            _Icon.sprite = Resources.Load<GameObject>(path).GetComponent<SpriteRenderer>().sprite;
+            if (path != "") {
+                _Icon.sprite = Resources.Load<GameObject>(path).GetComponent<SpriteRenderer>().sprite;
+            }
         }
     }
 }

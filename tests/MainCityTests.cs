@@ -225,6 +225,8 @@ public class MainCityTests
         Assert.False(Child(golden, "Btn_Icon").GetComponent<Button>().interactable);
         PlaySave.C_Gem_Get(25);
         Assert.True(Child(golden, "Btn_Icon").GetComponent<Button>().interactable);
+        // The lifetime total is saved with the gain, or a run closed now would see spent gems as cheating.
+        Assert.Equal(25, (int)Saved("SavePlay")["m_SumGem"]);
 
         Click(Child(golden, "Btn_Icon"));
         Assert.Equal(15, PlaySave.m_Gem);
@@ -357,6 +359,7 @@ public class MainCityTests
     {
         EnterCity();
         PlaySave.C_Runes_Get(20);
+        Assert.Equal(20, (double)Saved("SavePlay")["m_SumRunes"]);
         Play.Wait(0.1f);
         Assert.Equal("20", Play.Text("Runes"));
         Play.Click("NewArtifact");

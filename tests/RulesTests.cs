@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using RenroRex;
 using Xunit;
 
@@ -32,5 +35,31 @@ public class RulesTests
         Assert.Equal("+12.50%", Function_World.ShowAttVal(Enum_Battle_Att.M_Chess, 0.125));
         Game.C_SetData.LetterCount = false;
         Assert.Equal("1.23E+004", Function_World.ShowDoubleVal(12345));
+    }
+
+    [Fact]
+    public void TablesWithWindowsLineEndsAndAClosingNewlineLoadAlikeUnderACommaCulture()
+    {
+        string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "01_Config", "CfgTable");
+        var kept = new Dictionary<string, string>();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            foreach (string name in new[] { "Cfg_Entity", "Cfg_Level" })
+            {
+                string file = Path.Combine(dir, name + ".txt");
+                kept[file] = File.ReadAllText(file);
+                File.WriteAllText(file, kept[file].Replace("\n", "\r\n") + "\r\n");
+            }
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Play.Boot();
+            Assert.Equal(0.2f, Game.C_CfgData.DataCfg_Entity[1001].ViewTime);
+            Assert.Equal("1#2", Game.C_CfgData.DataCfg_Level[1].Maps[4]);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            foreach (var file in kept) File.WriteAllText(file.Key, file.Value);
+        }
     }
 }
