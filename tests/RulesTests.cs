@@ -52,7 +52,9 @@ public class RulesTests
                 File.WriteAllText(file, kept[file].Replace("\n", "\r\n") + "\r\n");
             }
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            StaticData before = Game.C_CfgData;
             Play.Boot();
+            Assert.NotSame(before, Game.C_CfgData);
             Assert.Equal(0.2f, Game.C_CfgData.DataCfg_Entity[1001].ViewTime);
             Assert.Equal("1#2", Game.C_CfgData.DataCfg_Level[1].Maps[4]);
         }
