@@ -101,12 +101,12 @@ namespace RenroRex
         /// <param name="delHandle"></param>
         protected void RigisterButton(string buttonName, UnityEngine.Events.UnityAction delHandle)
         {
-            Button btnTtem = UnityHelps.FindTheChild(this.gameObject, buttonName)?.GetComponent<Button>();
-            if (null != btnTtem)
+            Button button = UnityHelps.FindTheChild(this.gameObject, buttonName)?.GetComponent<Button>();
+            if (null != button)
             {
                 // AddListener appends, so registering the same button twice runs the handler
                 // twice.
-                btnTtem.onClick.AddListener(delHandle);
+                button.onClick.AddListener(delHandle);
             }
         }
 

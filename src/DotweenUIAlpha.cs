@@ -28,10 +28,10 @@ public class DotweenUIAlpha : MonoBehaviour
     {
         iniColor.a = iniAlpha;
         GetComponent<Image>().color = iniColor;
-        var go = GetComponent<Image>().DOFade(toAlpha, duration).SetEase(Scaletype);
+        var tween = GetComponent<Image>().DOFade(toAlpha, duration).SetEase(Scaletype);
         if (loop)
         {
-            go.SetLoops(-1, LoopType.Yoyo);
+            tween.SetLoops(-1, LoopType.Yoyo);
         }
     }
     private void OnDisable()

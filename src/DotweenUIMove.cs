@@ -17,10 +17,10 @@ public class DotweenUIMove : MonoBehaviour
         GetComponent<RectTransform>().anchoredPosition = new Vector2(IniPos.x, IniPos.y * Game.C_UI.UI_Height) ;
 
 
-        var go = GetComponent<RectTransform>().DOAnchorPos(new Vector2(toPos.x, toPos.y * Game.C_UI.UI_Height) , duration, false);
+        var tween = GetComponent<RectTransform>().DOAnchorPos(new Vector2(toPos.x, toPos.y * Game.C_UI.UI_Height) , duration, false);
         if (loops)
         {
-            go.SetLoops(-1);
+            tween.SetLoops(-1);
         }
     }
     private void OnDisable()

@@ -17,14 +17,14 @@ public class DotweenUIScale :MonoBehaviour
         // Starts from formScale on every enable and always ends at Vector3.one. Delays of 0.01 s
         // or less are ignored.
         GetComponent<RectTransform>().localScale = formScale;
-       var go = GetComponent<RectTransform>().DOScale(Vector3.one, duration).SetEase(Scaletype);
+       var tween = GetComponent<RectTransform>().DOScale(Vector3.one, duration).SetEase(Scaletype);
         if (delay>0.01)
         {
-            go.SetDelay(delay);
+            tween.SetDelay(delay);
         }
         if (loops)
         {
-            go.SetLoops(-1);
+            tween.SetLoops(-1);
         }
     }
     private void OnDisable()

@@ -128,16 +128,16 @@ namespace RenroRex
                 // Clears ticks from an earlier init so a re-init doesn't stack them.
                 Destroy(TilePanle.transform.GetChild(i).gameObject);
             }
-            int th;
+            int tickCount;
             // E.g. HpMax 450 gives 4 ticks and HpMax 5500 gives 5; below 100 gives none.
-            th = (int)(HpMax / 100);
+            tickCount = (int)(HpMax / 100);
             if(HpMax>1000)
             {
-                th = (int)(HpMax / 1000);
+                tickCount = (int)(HpMax / 1000);
             }
-            if (th >= 1)
+            if (tickCount >= 1)
             {
-                for (int i = 1; i <= th; i++)
+                for (int i = 1; i <= tickCount; i++)
                 {
                     Transform tileObj = C_ObjectPool.SpawnObjByName("12_HPbar/Tile", TilePanle, Vector3.zero);
                     tileObj.localScale = Vector3.one;

@@ -37,8 +37,7 @@ namespace RenroRex
     }
     void LateUpdate()
         {
-            var waitTime = Time.deltaTime;
-        LastTime += waitTime;
+        LastTime += Time.deltaTime;
         if (NeedTextDelay)
         {
             if (LastTime>=Delay)
