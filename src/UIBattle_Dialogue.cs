@@ -25,7 +25,7 @@ namespace RenroRex
         private bool textFinsh;
 
         string dasShow = "";
-        string s = "";
+        string typedText = "";
         private EntityDialogueData dialogueData;
 
         private void Awake()
@@ -122,15 +122,15 @@ namespace RenroRex
             }
             // Right-side speakers sit at positive x, and left-side portraits are turned 180
             // degrees around y to mirror them.
-            int index = data.Right == 1 ? 300 : -300;
-            _namePlane.anchoredPosition = new Vector2(index, 0);
+            int namePosX = data.Right == 1 ? 300 : -300;
+            _namePlane.anchoredPosition = new Vector2(namePosX, 0);
             Game.C_Localization.BulitText(_name, data.Name, null, 0, "");
             _Icon.sprite = Resources.Load<GameObject>("03_ItemPrefab/Hero_" + data.Icon).GetComponent<SpriteRenderer>().sprite;
 
-            int Iconindex = data.Right == 1 ? 420 : -420;
-            int scaleIndex = data.Right == 1 ? 0 : 180;
-            _Icon.GetComponent<RectTransform>().anchoredPosition = new Vector2(Iconindex, 0);
-            _Icon.GetComponent<RectTransform>().eulerAngles = new Vector3(0, scaleIndex, 0);
+            int iconPosX = data.Right == 1 ? 420 : -420;
+            int iconAngleY = data.Right == 1 ? 0 : 180;
+            _Icon.GetComponent<RectTransform>().anchoredPosition = new Vector2(iconPosX, 0);
+            _Icon.GetComponent<RectTransform>().eulerAngles = new Vector3(0, iconAngleY, 0);
 
             for (int i = 0; i < Selet_Even.Length; i++)
             {
@@ -211,12 +211,12 @@ namespace RenroRex
 
         IEnumerator ShowText(int strLength)
         {
-            s = "";
+            typedText = "";
             for (int i = 0; i < strLength; i++)
             {
                 yield return new WaitForSeconds(0.05f);
-                s += dasShow[i];
-                _das.text = s;
+                typedText += dasShow[i];
+                _das.text = typedText;
             }
 
             // When typing ends, the choices for the current line are shown.

@@ -55,14 +55,14 @@ namespace RenroRex
 
             // GetTime_Level is taken as seconds; 5400 gives the text "1" hours and "30" minutes.
             var timeSpan = new System.TimeSpan(0,0,Game.C_Time.GetTime_Level);
-            var text1 = ((int)timeSpan.TotalHours).ToString();
-            var Text2 = timeSpan.Minutes.ToString();
-            string[] OutDes_Text = {text1,Text2};
+            var hours = ((int)timeSpan.TotalHours).ToString();
+            var minutes = timeSpan.Minutes.ToString();
+            string[] OutDes_Text = {hours,minutes};
             Game.C_Localization.BulitText(OutDes, 161, OutDes_Text);
             // One kill per 900 seconds per follower, at least 1; 3600 s with 3 followers gives 12.
             MonsterKill = Mathf.Max(1, (int)((Game.C_Time.GetTime_Level * Game.C_PlayerData._World._Data.m_Follow.Count) / 900f));
-            string[] Text_1 = { MonsterKill.ToString() };
-            Game.C_Localization.BulitText(MonsterKill_Text, 162, Text_1);
+            string[] MonsterKill_Args = { MonsterKill.ToString() };
+            Game.C_Localization.BulitText(MonsterKill_Text, 162, MonsterKill_Args);
             GoldNum.text = Function_World.ShowDoubleVal(Game.C_PlayerData._World._Data.C_Gold_Get(MonsterKill, true, true));
         }
 
