@@ -18,7 +18,7 @@ namespace RenroRex
             RigisterButtonObjectEvent("Btn_Start", p =>
             {
                 // Scene index 2 is the scene loaded by the start button.
-                Game.C_Scene._LoadScene(2);
+                Game.C_Scene._LoadScene(EnumSceneType.UIMainCity);
             });
             RigisterButtonObjectEvent("Btn_Setting", p =>
             {

@@ -34,7 +34,7 @@ namespace RenroRex
             C_Localization._AllBulitText(this.gameObject);
             RigisterButtonObjectEvent("Btn_Enter", p =>
             {
-                C_Scene._LoadScene(3);
+                C_Scene._LoadScene(EnumSceneType.UIMaze);
             });
             RigisterButtonObjectEvent("Btn_Test", p =>
             {

@@ -21,7 +21,7 @@ namespace RenroRex
             C_Localization._AllBulitText(this.gameObject);
             RigisterButtonObjectEvent("Btn_Enter", p =>
             {
-                C_Scene._LoadScene(3);
+                C_Scene._LoadScene(EnumSceneType.UIMaze);
             });
             C_MsgEvent.AddMsgListener(EnumEvenKey.GameTime, p =>
             {
@@ -75,10 +75,10 @@ namespace RenroRex
             {
                 return;
             }
-            Transform grail = GameObject.Instantiate(SkillUp_Prefab);
-            grail.SetParent(SkillPlane);
-            grail.localScale = Vector3.one;
-            grail.GetComponent<UI_Skill_UP_Item>().Show_Item(cfgId);
+            Transform skillUp = GameObject.Instantiate(SkillUp_Prefab);
+            skillUp.SetParent(SkillPlane);
+            skillUp.localScale = Vector3.one;
+            skillUp.GetComponent<UI_Skill_UP_Item>().Show_Item(cfgId);
         }
 
         void Show_Privilege(int cfgId)
@@ -94,10 +94,10 @@ namespace RenroRex
             {
                 time = C_PlayerData._Play._Data.m_SkillBuffTime[cfgId];
             }
-            Transform grail = GameObject.Instantiate(Privilege_Prefab);
-            grail.SetParent(SkillPlane);
-            grail.localScale = Vector3.one;
-            grail.GetComponent<UI_SkillPrivilege_Item>().Show_Item(cfgId, (int)time);
+            Transform privilege = GameObject.Instantiate(Privilege_Prefab);
+            privilege.SetParent(SkillPlane);
+            privilege.localScale = Vector3.one;
+            privilege.GetComponent<UI_SkillPrivilege_Item>().Show_Item(cfgId, (int)time);
         }
 
 

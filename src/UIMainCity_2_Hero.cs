@@ -48,10 +48,10 @@ namespace RenroRex
 
         void ShowNewHeroData(int cfgId)
         {
-            Transform HeroData = GameObject.Instantiate(Herodata_Prefab);
-            HeroData.SetParent(HeroPlane);
-            HeroData.localScale = Vector3.one;
-            HeroData.GetComponent<UI_HeroData_Item>().Show_Item(cfgId);
+            Transform heroItem = GameObject.Instantiate(Herodata_Prefab);
+            heroItem.SetParent(HeroPlane);
+            heroItem.localScale = Vector3.one;
+            heroItem.GetComponent<UI_HeroData_Item>().Show_Item(cfgId);
         }
 
         void UpdataShow()
