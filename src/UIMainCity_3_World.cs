@@ -81,8 +81,7 @@ namespace RenroRex
                 }
                 if (p.Key == "ShowHitDamge")
                 {
-                    double hitValue = (double)p.Values;
-                    ShowHitDamge(hitValue);
+                    ShowHitDamge((double)p.Values);
                 }
             });
         }
@@ -168,19 +167,19 @@ namespace RenroRex
         /// </summary>
         void SkillSort()
         {
-            List<int> cfgId = new List<int>();
-            Dictionary<int, Transform> tras = new Dictionary<int, Transform>();
+            List<int> cfgIds = new List<int>();
+            Dictionary<int, Transform> itemById = new Dictionary<int, Transform>();
             for (int i = 0; i < SkillPlane.childCount; i++)
             {
-                cfgId.Add(SkillPlane.GetChild(i).GetComponent<UI_SkillShow_Item>().skillData.M_CfgId);
+                cfgIds.Add(SkillPlane.GetChild(i).GetComponent<UI_SkillShow_Item>().skillData.M_CfgId);
                 // Every child must carry UI_SkillShow_Item with a distinct config id; a duplicate
                 // makes Add throw.
-                tras.Add(SkillPlane.GetChild(i).GetComponent<UI_SkillShow_Item>().skillData.M_CfgId, SkillPlane.GetChild(i));
+                itemById.Add(SkillPlane.GetChild(i).GetComponent<UI_SkillShow_Item>().skillData.M_CfgId, SkillPlane.GetChild(i));
             }
-            cfgId.Sort();
-            for (int i = 0; i < cfgId.Count; i++)
+            cfgIds.Sort();
+            for (int i = 0; i < cfgIds.Count; i++)
             {
-                tras[cfgId[i]].SetAsLastSibling();
+                itemById[cfgIds[i]].SetAsLastSibling();
             }
         }
         void SkillLock()

@@ -73,9 +73,9 @@ namespace RenroRex
         {
             // One item per owned artifact key; the same item is added later by GetNewArtifact, so
             // items are only ever appended here, never cleared.
-            foreach (var _VARIABLE in Game.C_PlayerData._Play._Data.m_Artifact)
+            foreach (var artifact in Game.C_PlayerData._Play._Data.m_Artifact)
             {
-                Show_Artifact(_VARIABLE.Key);
+                Show_Artifact(artifact.Key);
             }
             Show_Runes();
             Show_AllDamage();
@@ -95,24 +95,24 @@ namespace RenroRex
             // choice still costs the price.
             Game.C_MsgEvent.SendMessage(EnumEvenKey.ItemUpData, new EvenK_V("CostRunes", 0));
 
-            List<int> array = new List<int>();
+            List<int> candidates = new List<int>();
             // Candidate ids run from 1 to setting 14 inclusive, minus the ones already owned; for
             // example, with 10 total and ids 1-8 owned, the candidates are 9 and 10.
             for (int i = 1; i <= Game.C_CfgData.DataCfg_Setting[14].Val; i++)
             {
                 if (!Game.C_PlayerData._Play._Data.m_Artifact.ContainsKey(i))
                 {
-                    array.Add(i);
+                    candidates.Add(i);
                 }
             }
 
-            // Offers at most three; with an empty candidate list num is 0 and an empty list is
+            // Offers at most three; with an empty candidate list offerCount is 0 and an empty list is
             // sent.
-            int num = Mathf.Min(array.Count, 3);
-            List<int> list = Game.C_RandSeed.Array_RandSelet(array, true, num);
+            int offerCount = Mathf.Min(candidates.Count, 3);
+            List<int> offers = Game.C_RandSeed.Array_RandSelet(candidates, true, offerCount);
 
             Game.C_UI._ShowUIForms("04_UIPrefab/04_Battle/UIBattle_SeletArtifact");
-            Game.C_MsgEvent.SendMessage(EnumEvenKey.ArtfactSelet, new EvenK_V("ArtfactSelet", list));
+            Game.C_MsgEvent.SendMessage(EnumEvenKey.ArtfactSelet, new EvenK_V("ArtfactSelet", offers));
         }
 
         void GetNewArtifact(int cfgId)
@@ -131,10 +131,10 @@ namespace RenroRex
 
         private void Show_Artifact(int cfgId)
         {
-            var p = Instantiate(ArtifactPrefeb);
-            p.SetParent(Tre_Content);
-            p.localScale = Vector3.one;
-            p.GetComponent<UI_ArtfactData_Item>().Show_Item(cfgId, 0);
+            var item = Instantiate(ArtifactPrefeb);
+            item.SetParent(Tre_Content);
+            item.localScale = Vector3.one;
+            item.GetComponent<UI_ArtfactData_Item>().Show_Item(cfgId, 0);
         }
 
 
@@ -146,8 +146,8 @@ namespace RenroRex
         private void Show_AllDamage()
         {
             // Index 40 of the artifact attribute table is read as the all-damage bonus.
-            double num = Game.C_TempData.Battle.m_Att_Artifact[40];
-            AllDamage.text = Function_World.ShowAttVal(Enum_Battle_Att.B_AllDamage, num);
+            double allDamage = Game.C_TempData.Battle.m_Att_Artifact[(int)Enum_Battle_Att.B_AllDamage];
+            AllDamage.text = Function_World.ShowAttVal(Enum_Battle_Att.B_AllDamage, allDamage);
         }
 
         private void Show_NewArtifact()
