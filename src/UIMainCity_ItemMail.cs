@@ -60,22 +60,22 @@ namespace RenroRex
         {
             // The count is taken first and child 0 is despawned each pass, because despawning can
             // reparent children and shift their indices.
-            int i = Mailplane.childCount;
-            for (int j = 0; j < i; j++)
+            int count = Mailplane.childCount;
+            for (int j = 0; j < count; j++)
             {
                 Game.C_ObjectPool.DeSpawn(Mailplane.GetChild(0));
             }
 
             // World mail is listed before run mail, so a type present in both shows as two
             // entries.
-            foreach (var _VARIABLE in Game.C_PlayerData._World._Data.m_MailBox)
+            foreach (var mail in Game.C_PlayerData._World._Data.m_MailBox)
             {
-                Game.C_ObjectPool.SpawnObjByName(MailItemPath, Mailplane, Vector3.zero).GetComponent<UI_MailBox_Item>().Show_Item(_VARIABLE.Key, _VARIABLE.Value);
+                Game.C_ObjectPool.SpawnObjByName(MailItemPath, Mailplane, Vector3.zero).GetComponent<UI_MailBox_Item>().Show_Item(mail.Key, mail.Value);
             }
 
-            foreach (var _VARIABLE in Game.C_PlayerData._Play._Data.m_MailBox)
+            foreach (var mail in Game.C_PlayerData._Play._Data.m_MailBox)
             {
-                Game.C_ObjectPool.SpawnObjByName(MailItemPath, Mailplane, Vector3.zero).GetComponent<UI_MailBox_Item>().Show_Item(_VARIABLE.Key, _VARIABLE.Value);
+                Game.C_ObjectPool.SpawnObjByName(MailItemPath, Mailplane, Vector3.zero).GetComponent<UI_MailBox_Item>().Show_Item(mail.Key, mail.Value);
             }
         }
 
@@ -99,9 +99,9 @@ namespace RenroRex
             // the i-th one. Other types come from run mail.
             if (showType == 3 || showType == 5)
             {
-                int num = 0;
-                Game.C_PlayerData._World._Data.m_MailBox.TryGetValue(showType, out num);
-                for (int i = 0; i < num; i++)
+                int count = 0;
+                Game.C_PlayerData._World._Data.m_MailBox.TryGetValue(showType, out count);
+                for (int i = 0; i < count; i++)
                 {
                     if (Condition(showType, i))
                     {
@@ -111,9 +111,9 @@ namespace RenroRex
             }
             else
             {
-                int num = 0;
-                Game.C_PlayerData._Play._Data.m_MailBox.TryGetValue(showType, out num);
-                for (int i = 0; i < num; i++)
+                int count = 0;
+                Game.C_PlayerData._Play._Data.m_MailBox.TryGetValue(showType, out count);
+                for (int i = 0; i < count; i++)
                 {
                     showItemData.Add(showType);
                 }
@@ -128,14 +128,14 @@ namespace RenroRex
         {
             if (itemType == 3)
             {
-                int num = 0;
+                int otherHero = 0;
                 // The extra slot passed to NeedMetal is 1 whenever a hero mail is pending,
                 // whatever its count.
                 if (Game.C_PlayerData._World._Data.m_MailBox.ContainsKey(4))
                 {
-                    num = 1;
+                    otherHero = 1;
                 }
-                if (Function_World.NeedMetal(false, otherNum, num))
+                if (Function_World.NeedMetal(false, otherNum, otherHero))
                 {
                     return true;
                 }
@@ -155,27 +155,27 @@ namespace RenroRex
             Showplane.gameObject.SetActive(true);
             BG.enabled = true;
 
-            int num = Showplane.childCount;
-            for (int j = 0; j < num; j++)
+            int count = Showplane.childCount;
+            for (int j = 0; j < count; j++)
             {
                 Game.C_ObjectPool.DeSpawn(Showplane.GetChild(0));
             }
             showItemNow = new List<int>();
             // One reveal batch holds at most five items, one for each fixed position below; the
             // rest wait for later clicks.
-            int num2 = Mathf.Min(5, showItemData.Count);
+            int batchCount = Mathf.Min(5, showItemData.Count);
 
-            List<Vector2> array = new List<Vector2>();
-            array.Add(new Vector2(0f, 50f));
-            array.Add(new Vector2(-300f, 400f));
-            array.Add(new Vector2(300f, 500f));
-            array.Add(new Vector2(-300f, -400f));
-            array.Add(new Vector2(300f, -300f));
-            for (int i = 0; i < num2; i++)
+            List<Vector2> positions = new List<Vector2>();
+            positions.Add(new Vector2(0f, 50f));
+            positions.Add(new Vector2(-300f, 400f));
+            positions.Add(new Vector2(300f, 500f));
+            positions.Add(new Vector2(-300f, -400f));
+            positions.Add(new Vector2(300f, -300f));
+            for (int i = 0; i < batchCount; i++)
             {
-                Transform transform = Game.C_ObjectPool.SpawnObjByName(ItemShow_Path, Showplane, Vector3.zero);
-                transform.GetComponent<RectTransform>().anchoredPosition = array[i];
-                transform.GetComponent<UI_ShowItem_Item>().Show_Item(showItemData[i], i);
+                Transform item = Game.C_ObjectPool.SpawnObjByName(ItemShow_Path, Showplane, Vector3.zero);
+                item.GetComponent<RectTransform>().anchoredPosition = positions[i];
+                item.GetComponent<UI_ShowItem_Item>().Show_Item(showItemData[i], i);
                 showItemNow.Add(showItemData[i]);
             }
         }
@@ -225,23 +225,23 @@ namespace RenroRex
 
         void openMetal(int index)
         {
-            int num = 0;
-            Game.C_PlayerData._World._Data.m_MailBox.TryGetValue(4, out num);
+            int heroMails = 0;
+            Game.C_PlayerData._World._Data.m_MailBox.TryGetValue(4, out heroMails);
             // Threshold for eligibility: a hero qualifies when medal + index id is at most
             // follower count + pending hero mails - 1. For example, 3 followers and 1 hero mail
             // give 3.
-            int i = Game.C_PlayerData._World._Data.m_Follow.Count + num - 1;
-            List<int> array = new List<int>();
-            foreach (var _VARIABLE in Game.C_PlayerData._World._Data.m_Follow)
+            int threshold = Game.C_PlayerData._World._Data.m_Follow.Count + heroMails - 1;
+            List<int> candidates = new List<int>();
+            foreach (var follow in Game.C_PlayerData._World._Data.m_Follow)
             {
-                if (_VARIABLE.Value.M_Medal + _VARIABLE.Value.M_IndexId <= i)
+                if (follow.Value.M_Medal + follow.Value.M_IndexId <= threshold)
                 {
-                    array.Add(_VARIABLE.Value.M_CfgId);
+                    candidates.Add(follow.Value.M_CfgId);
                 }
             }
 
             // [0] throws if no hero meets the threshold.
-            int key = Game.C_RandSeed.Array_RandSelet(array, true, 1)[0];
+            int key = Game.C_RandSeed.Array_RandSelet(candidates, true, 1)[0];
             Game.C_PlayerData._World._Data.m_Follow[key].HeroMetalGet();
             Game.C_PlayerData._World._Data.m_MailBox[3]--;
             if (Game.C_PlayerData._World._Data.m_MailBox[3] == 0)
@@ -261,18 +261,18 @@ namespace RenroRex
                 return;
             }
 
-            List<int> array = new List<int>();
+            List<int> candidates = new List<int>();
             // Candidates are hero ids 1 through m_HeroGetId that are not yet followers.
             for (int i = 1; i <= Game.C_PlayerData._Play._Data.m_HeroGetId; i++)
             {
                 if (!Game.C_PlayerData._World._Data.m_Follow.ContainsKey(i))
                 {
-                    array.Add(i);
+                    candidates.Add(i);
                 }
             }
 
-            int num = Mathf.Min(array.Count, 3);
-            List<int> list = Game.C_RandSeed.Array_RandSelet(array, true, num);
+            int offerCount = Mathf.Min(candidates.Count, 3);
+            List<int> offers = Game.C_RandSeed.Array_RandSelet(candidates, true, offerCount);
             Game.C_PlayerData._World._Data.m_MailBox[4]--;
             if (Game.C_PlayerData._World._Data.m_MailBox[4] == 0)
             {
@@ -282,7 +282,7 @@ namespace RenroRex
             // Battle is paused while the hero selection screen is open.
             Game.C_TempData.Battle.Pause = true;
             Game.C_UI._ShowUIForms("04_UIPrefab/04_Battle/UIBattle_SeletHero");
-            Game.C_MsgEvent.SendMessage(EnumEvenKey.SeletHero, new EvenK_V("SeletHero", list));
+            Game.C_MsgEvent.SendMessage(EnumEvenKey.SeletHero, new EvenK_V("SeletHero", offers));
         }
 
         void openGrail(int index)

@@ -58,28 +58,28 @@ namespace RenroRex
         {
             // Snaps to the nearest item; with 5 items the steps are 0, 0.25, ..., 1, so a value of
             // 0.6 gives index 2, about 0.1 away from its step.
-            int indexNow = Mathf.RoundToInt(m_Scrollbar.value * (childNum - 1));
-            float num = Mathf.Abs(m_Scrollbar.value - indexNow * 1f / (childNum - 1));
-            if (this.indexNow != indexNow)
+            int nearestIndex = Mathf.RoundToInt(m_Scrollbar.value * (childNum - 1));
+            float offStep = Mathf.Abs(m_Scrollbar.value - nearestIndex * 1f / (childNum - 1));
+            if (this.indexNow != nearestIndex)
             {
-                this._Selet_Level = indexNow + 1;
+                this._Selet_Level = nearestIndex + 1;
 
-                OnIndex(indexNow);
+                OnIndex(nearestIndex);
                 // ExitIndex uses the old field value, so the field has to be updated afterwards.
                 ExitIndex(this.indexNow);
-                this.indexNow = indexNow;
+                this.indexNow = nearestIndex;
             }
             // The name hides once the bar is more than 0.001 off a step and shows again once it is
             // back within that distance, with the flag preventing repeated tweens.
-            if (imageShow && num > 0.001f)
+            if (imageShow && offStep > 0.001f)
             {
                 imageShow = false;
                 ColseName();
             }
-            if (!imageShow && num <= 0.001f)
+            if (!imageShow && offStep <= 0.001f)
             {
                 imageShow = true;
-                ShowName(indexNow);
+                ShowName(nearestIndex);
             }
         }
         
@@ -93,9 +93,9 @@ namespace RenroRex
             }
 
             level_Item = new List<Transform>();
-            int num = Game.C_CfgData.DataCfg_Setting[10].Val;
-            childNum = num;
-            for (int j = 0; j < num; j++)
+            int levelCount = Game.C_CfgData.DataCfg_Setting[10].Val;
+            childNum = levelCount;
+            for (int j = 0; j < levelCount; j++)
             {
                 Transform item = Instantiate(Level_Prefab);
                 item.SetParent(Content);
