@@ -102,7 +102,7 @@ namespace RenroRex {
             coolDownTime = coolDown;
             Cfg_Skill skill = Game.C_CfgData.DataCfg_Skill[cfgId];
             //被动
-            if (skill.SkillType == 2) {
+            if (skill.SkillType == (int)Enum_Skill_Type.P) {
                 if (Game.C_PlayerData._Play._Data.m_SkillBuffTime.ContainsKey(cfgId)) {
                     Game.C_PlayerData._Play._Data.m_SkillBuffTime[cfgId] = coolDown;
                 } else {
@@ -111,7 +111,7 @@ namespace RenroRex {
             }
             for (int i = 0; i < skill.BuffAttType.Length; i++) {
                 int useId = 0;
-                if (skill.SkillType == 2) {
+                if (skill.SkillType == (int)Enum_Skill_Type.P) {
                     useId = cfgId;
                 }
                 Game.C_TempData.Battle.C_AddBuff(new BuffData(coolDown, (Enum_Battle_Att)skill.BuffAttType[i], skill.BuffAttVal[i], useId));

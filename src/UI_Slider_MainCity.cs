@@ -29,13 +29,13 @@ namespace RenroRex
         {
             // Maps the scrollbar value 0..1 onto button indices; with 5 buttons, a value of 0.6
             // gives round(2.4) = 2.
-            int nowIndext = Mathf.RoundToInt(m_Scrollbar.value * (m_Buttons.Length - 1));
-            if (indexNow != nowIndext)
+            int nowIndex = Mathf.RoundToInt(m_Scrollbar.value * (m_Buttons.Length - 1));
+            if (indexNow != nowIndex)
             {
                 // Onindex reads indexNow as the previous selection, so indexNow must be updated
                 // only after this call.
-                Onindex(nowIndext);
-                indexNow = nowIndext;
+                Onindex(nowIndex);
+                indexNow = nowIndex;
             }
         }
 
