@@ -39,15 +39,15 @@ namespace RenroRex
             GameObject tag = GameObject.FindGameObjectWithTag("TagWorldBuff");
             m_Att_Buff = tag.transform.GetComponent<BuffAttData>().m_Att_Data;
             m_ListBuff = tag.transform.GetComponent<BuffAttData>().m_ListBuff;
-            for (int i = 0; i < 140; i++)
+            for (int i = 0; i < (int)Enum_Battle_Att.End; i++)
             {
                 m_Att_Artifact.Add(i, 0);
             }
-            for (int i = 0; i < 140; i++)
+            for (int i = 0; i < (int)Enum_Battle_Att.End; i++)
             {
                 m_Att_Hero.Add(i, 0);
             }
-            for (int i = 0; i < 140; i++)
+            for (int i = 0; i < (int)Enum_Battle_Att.End; i++)
             {
                 m_Att_Buff.Add(i, 0);
             }
@@ -106,7 +106,7 @@ namespace RenroRex
         public void C_ArtifactUpData()
         {
             m_Att_Artifact.Clear();
-            for (int i = 0; i < 140; i++)
+            for (int i = 0; i < (int)Enum_Battle_Att.End; i++)
             {
                 m_Att_Artifact.Add(i, 0);
             }
@@ -114,7 +114,7 @@ namespace RenroRex
             {
                 Cfg_Artifact _Artifact = C_CfgData.DataCfg_Artifact[Kv.Value.M_CfgId];
                 //通用是40
-                m_Att_Artifact[40] += _Artifact.UpAtt * Kv.Value.M_Level;
+                m_Att_Artifact[(int)Enum_Battle_Att.B_AllDamage] += _Artifact.UpAtt * Kv.Value.M_Level;
 
                 // UpAtt2_Type must be in 0..139.
                 m_Att_Artifact[_Artifact.UpAtt2_Type] += _Artifact.UpAtt2_Vall * Kv.Value.M_Level;
