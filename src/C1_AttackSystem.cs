@@ -481,7 +481,7 @@ namespace RenroRex
                 if (DamageType == (int)Enum_AttackDamage.Damage_Physics)
                 {
                     Crit += Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.R_Crit);
-                    Crit += _Data.M_HeroAtt[101];
+                    Crit += _Data.M_HeroAtt[(int)Enum_Battle_Att.R_Crit];
                 }
                 //狂怒
                 if (DamageType == (int)Enum_AttackDamage.Damage_Physics)
@@ -498,15 +498,15 @@ namespace RenroRex
                     {
                         // For normal damage the configured chance is scaled, not added to: config
                         // 0.5, crit stat 0.2 and class factor 2 give 0.5 x 0.2 x 2 = 0.2.
-                        Crit *= (Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.R_Crit) + _Data.M_HeroAtt[101]) * Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_KnightNormalCrit);
+                        Crit *= (Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.R_Crit) + _Data.M_HeroAtt[(int)Enum_Battle_Att.R_Crit]) * Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_KnightNormalCrit);
                     }
                     else if (_Heroclass == (int)Enum_Hero_Class.Mage)
                     {
-                        Crit *= (Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.R_Crit) + _Data.M_HeroAtt[101]) * Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_MageNormalCrit);
+                        Crit *= (Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.R_Crit) + _Data.M_HeroAtt[(int)Enum_Battle_Att.R_Crit]) * Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_MageNormalCrit);
                     }
                     else if (_Heroclass == (int)Enum_Hero_Class.Hunter)
                     {
-                        Crit *= (Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.R_Crit) + _Data.M_HeroAtt[101]) * Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_HunterNormalCrit);
+                        Crit *= (Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.R_Crit) + _Data.M_HeroAtt[(int)Enum_Battle_Att.R_Crit]) * Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_HunterNormalCrit);
                     }
                 }
             }
@@ -543,12 +543,12 @@ namespace RenroRex
                 if (itemUnderBase.Hero_ID_OrType == 0 || itemUnderBase.Hero_ID_OrType == 1)
                 {
                     _ValBase *= 1f + Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_MonsterDamagee);
-                    _ValBase *= 1f + _Data.M_HeroAtt[48];
+                    _ValBase *= 1f + _Data.M_HeroAtt[(int)Enum_Battle_Att.B_MonsterDamagee];
                 }
                 else
                 {
                     _ValBase *= 1f + Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_BossDamagee);
-                    _ValBase *= 1f + _Data.M_HeroAtt[47];
+                    _ValBase *= 1f + _Data.M_HeroAtt[(int)Enum_Battle_Att.B_BossDamagee];
                 }
                 // Crit multiplies by the battle crit factor, by 1 + Furious and by 1 + the hero
                 // crit-damage stat: base 100, factor 1.5, Furious 0.2 and stat 0.1 give 100 x 1.5
@@ -557,7 +557,7 @@ namespace RenroRex
                 {
                     _ValBase *= Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_CirtDamagee);
                     _ValBase *= 1 + baseData.Battle_Attack_Val.m_Attack_Furious;
-                    _ValBase *= 1f + _Data.M_HeroAtt[49];
+                    _ValBase *= 1f + _Data.M_HeroAtt[(int)Enum_Battle_Att.B_CirtDamagee];
                 }
             }
             return _ValBase;
