@@ -254,11 +254,11 @@ namespace RenroRex
         {
             if (item.EntityAttack.Target_Now != null)
             {
-                foreach (var item1 in GetEntities<UnitSpawn>())
+                foreach (var spawner in GetEntities<UnitSpawn>())
                 {
                     // The pickup is queued once on the first spawner only; other spawn lists are
                     // skipped.
-                    item1.unitSpawnData.List_ChilleSpawn.Add(new ChilleIniData(item.EntityAttack.Target_Now.transform, Game.C_CfgData.DataCfg_Attack_Damage[item.EntityAttack.Attack_DamageId].Val, (int)Enum_Chille.WeaponReplace));
+                    spawner.unitSpawnData.List_ChilleSpawn.Add(new ChilleIniData(item.EntityAttack.Target_Now.transform, Game.C_CfgData.DataCfg_Attack_Damage[item.EntityAttack.Attack_DamageId].Val, (int)Enum_Chille.WeaponReplace));
                     break;
                 }
             }
@@ -427,12 +427,12 @@ namespace RenroRex
             }
 
             //群救获取数据
-            EvenData WorldM = new EvenData((int)Enum_BattleEven.ReceivesTreatment, 0, 0, Enum_UnitType.Skill, 0, 0);
-            WorldM._UnitId = itemUnderBase.UnitId;
-            WorldM._Carp = itemUnderBase.Carp;
-            WorldM._UnitType = itemUnderBase.Type;
-            WorldM._UnitClass = itemUnderBase.Hero_ID_OrType;
-            Game.C_MsgEvent.SendMessage(EnumEvenKey.BattleEven, new EvenK_V("BattleEven", WorldM));
+            EvenData _Treatment = new EvenData((int)Enum_BattleEven.ReceivesTreatment, 0, 0, Enum_UnitType.Skill, 0, 0);
+            _Treatment._UnitId = itemUnderBase.UnitId;
+            _Treatment._Carp = itemUnderBase.Carp;
+            _Treatment._UnitType = itemUnderBase.Type;
+            _Treatment._UnitClass = itemUnderBase.Hero_ID_OrType;
+            Game.C_MsgEvent.SendMessage(EnumEvenKey.BattleEven, new EvenK_V("BattleEven", _Treatment));
         }
 
         /// <summary>
@@ -577,7 +577,7 @@ namespace RenroRex
         {
             // Hp fraction is taken before and after so the HP50 event fires only on the hit that
             // crosses from above half to half or below, never again on later hits below half.
-            double _Val0 = itemUnderFire.Hp / (itemUnderFire.HpMax * 1f);
+            double _HpRateBefore = itemUnderFire.Hp / (itemUnderFire.HpMax * 1f);
             // Shield absorbs damage first. Damage equal to or greater than the shield breaks it
             // and the excess reaches Hp: shield 30 and damage 50 leave shield 0 and take 20 Hp,
             // and raise ShieldOut.
@@ -603,8 +603,8 @@ namespace RenroRex
                 // A shield larger than the damage takes all of it and Hp is untouched.
                 itemUnderFire.Shield -= DamageVal;
             }
-            double _Val1 = itemUnderFire.Hp / (itemUnderFire.HpMax * 1f);
-            if (_Val0 > 0.5f && _Val1 <= 0.5f)
+            double _HpRateAfter = itemUnderFire.Hp / (itemUnderFire.HpMax * 1f);
+            if (_HpRateBefore > 0.5f && _HpRateAfter <= 0.5f)
             {
                 EvenData _50HP = new EvenData((int)Enum_BattleEven.HP50, 0, 0, Enum_UnitType.Skill, 0, 0);
                 _50HP._UnitId = itemUnderBase.UnitId;
@@ -626,9 +626,9 @@ namespace RenroRex
         {
             if (isCrit)         //暴击
             {
-                int _Effect0 = Game.C_CfgData.DataCfg_Attack_Damage[item.EntityAttack.Attack_DamageId].CritFly;//命中人效果
-                int _Type = Game.C_CfgData.DataCfg_Attack_Damage[item.EntityAttack.Attack_DamageId].FlyType;//命中人效果
-                FlyEffect(item.EntityAttack.transform, _Effect0, _Type, itemUnderBase.transform);//命中人效果
+                int _CritFly = Game.C_CfgData.DataCfg_Attack_Damage[item.EntityAttack.Attack_DamageId].CritFly;//命中人效果
+                int _FlyType = Game.C_CfgData.DataCfg_Attack_Damage[item.EntityAttack.Attack_DamageId].FlyType;//命中人效果
+                FlyEffect(item.EntityAttack.transform, _CritFly, _FlyType, itemUnderBase.transform);//命中人效果
             }
         }
 
@@ -768,26 +768,26 @@ namespace RenroRex
                 }
                 itemUnderFire.Redeem = (itemUnderFire.Redeem - 1);
 
-                EvenData ReliveTem = new EvenData((int)Enum_BattleEven.Relive, 0, 0, Enum_UnitType.Skill, 0, 0);
-                ReliveTem._UnitId = itemUnderBase.UnitId;
-                ReliveTem._CfgId = itemUnderBase.CfgId;
-                ReliveTem._Carp = itemUnderBase.Carp;
-                ReliveTem._UnitType = itemUnderBase.Type;
-                ReliveTem._UnitClass = itemUnderBase.Hero_ID_OrType;
-                Game.C_MsgEvent.SendMessage(EnumEvenKey.BattleEven, new EvenK_V("BattleEven", ReliveTem));
+                EvenData _Relive = new EvenData((int)Enum_BattleEven.Relive, 0, 0, Enum_UnitType.Skill, 0, 0);
+                _Relive._UnitId = itemUnderBase.UnitId;
+                _Relive._CfgId = itemUnderBase.CfgId;
+                _Relive._Carp = itemUnderBase.Carp;
+                _Relive._UnitType = itemUnderBase.Type;
+                _Relive._UnitClass = itemUnderBase.Hero_ID_OrType;
+                Game.C_MsgEvent.SendMessage(EnumEvenKey.BattleEven, new EvenK_V("BattleEven", _Relive));
 
                 Game.C_MsgEvent.SendMessage(EnumEvenKey.AttText, new EvenK_V(itemUnderBase.UnitId.ToString(), new DamageText(itemUnderBase.transform.position, 0, 10008)));
             }
             else
             {
                 itemUnderBase.M_State = Enum_Unit_State.Dead;               //修改死亡状态
-                EvenData WorldM = new EvenData((int)Enum_BattleEven.Die, 0, 0, Enum_UnitType.Skill, 0, 0);
-                WorldM._UnitId = itemUnderBase.UnitId;
-                WorldM._CfgId = itemUnderBase.CfgId;
-                WorldM._Carp = itemUnderBase.Carp;
-                WorldM._UnitType = itemUnderBase.Type;
-                WorldM._UnitClass = itemUnderBase.Hero_ID_OrType;
-                Game.C_MsgEvent.SendMessage(EnumEvenKey.BattleEven, new EvenK_V("BattleEven", WorldM));
+                EvenData _Die = new EvenData((int)Enum_BattleEven.Die, 0, 0, Enum_UnitType.Skill, 0, 0);
+                _Die._UnitId = itemUnderBase.UnitId;
+                _Die._CfgId = itemUnderBase.CfgId;
+                _Die._Carp = itemUnderBase.Carp;
+                _Die._UnitType = itemUnderBase.Type;
+                _Die._UnitClass = itemUnderBase.Hero_ID_OrType;
+                Game.C_MsgEvent.SendMessage(EnumEvenKey.BattleEven, new EvenK_V("BattleEven", _Die));
 
                 if (itemUnderBase.Type == Enum_UnitType.Hero)
                 {
@@ -812,13 +812,13 @@ namespace RenroRex
             item.Carp = -item.Carp;
             for (int i = 0; i < item.transform.childCount; i++)
             {
-                GameObject childAll = item.transform.GetChild(i).gameObject;
+                GameObject child = item.transform.GetChild(i).gameObject;
 
-                if (childAll.GetComponent<EntityBaseData>() != null)
+                if (child.GetComponent<EntityBaseData>() != null)
                 {
-                    childAll.GetComponent<EntityBaseData>().Carp = item.Carp;
+                    child.GetComponent<EntityBaseData>().Carp = item.Carp;
                 }
-                EntityTriggerData _TriggerData = childAll.GetComponent<EntityTriggerData>();
+                EntityTriggerData _TriggerData = child.GetComponent<EntityTriggerData>();
                 if (_TriggerData != null)
                 {
                     for (int i1 = 0; i1 < _TriggerData.Carp_List.Count; i1++)
@@ -826,7 +826,7 @@ namespace RenroRex
                         _TriggerData.Carp_List[i1] = -_TriggerData.Carp_List[i1];
                     }
                 }
-                EntityTargetData _TargetData = childAll.GetComponent<EntityTargetData>();
+                EntityTargetData _TargetData = child.GetComponent<EntityTargetData>();
                 if (_TargetData != null)
                 {
                     for (int i2 = 0; i2 < _TargetData.Carp_List.Count; i2++)
@@ -871,7 +871,7 @@ namespace RenroRex
         {
             // Folds a yaw above 180 into the range -180..180 before mirroring, so 270 is treated
             // as -90.
-            float _X = selfAngel > (float)180 ? selfAngel - (float)360 : selfAngel;
+            float _X = selfAngel > 180f ? selfAngel - 360f : selfAngel;
             //暂时N步向量
             if (Mathf.Abs(self.x - target.x) < Mathf.Abs(self.z - target.z))
             {
@@ -890,7 +890,7 @@ namespace RenroRex
         {
             RaycastHit _RaycastHit;
             // Layer mask 1024 is bit 10, so the ray only tests colliders on layer 10.
-            LayerMask _LayerMask = 1024;                 //墙壁
+            LayerMask _LayerMask = 1 << (int)Enum_GameLayer.Wall;                 //墙壁
             float _RangeZ = 999;                //射线长度
             float _Angel = angle / 180f * Mathf.PI;
             Vector3 _Direction = new Vector3(Mathf.Sin(_Angel), 0, Mathf.Cos(_Angel));
@@ -985,9 +985,9 @@ namespace RenroRex
             }
 
             //生成消息
-            foreach (var item1 in GetEntities<UnitSpawn>())
+            foreach (var spawner in GetEntities<UnitSpawn>())
             {
-                item1.unitSpawnData.List_UnitSpawn.Add(_UnitIniData);
+                spawner.unitSpawnData.List_UnitSpawn.Add(_UnitIniData);
             }
         }
 
@@ -1053,8 +1053,8 @@ namespace RenroRex
                     // Spawns 5 units above the attacker with a random horizontal scatter of up to
                     // Offset on each axis.
                     unitIniData.pos = item.Transform.position + new Vector3(0, 5, 0)//高空下落
-                        + new Vector3(UnityEngine.Random.Range(-1, (float)1) * cfg_Attack_Summon.Offset, 0,
-                        UnityEngine.Random.Range(-1, (float)1) * cfg_Attack_Summon.Offset);
+                        + new Vector3(UnityEngine.Random.Range(-1f, 1f) * cfg_Attack_Summon.Offset, 0,
+                        UnityEngine.Random.Range(-1f, 1f) * cfg_Attack_Summon.Offset);
                     break;
                 case (int)Enum_Summon_MoveMethod.Lightning:
                     unitIniData.rot = Vector3.zero;
@@ -1096,9 +1096,9 @@ namespace RenroRex
 
             Vector3 Bound = SetRayData(_UnitIniData, _UnitIniData.rot.y, _UnitIniData.pos);//射线
             //生成消息
-            foreach (var item1 in GetEntities<UnitSpawn>())
+            foreach (var spawner in GetEntities<UnitSpawn>())
             {
-                item1.unitSpawnData.List_UnitSpawn.Add(_UnitIniData);
+                spawner.unitSpawnData.List_UnitSpawn.Add(_UnitIniData);
             }
             Num--;
             // The next segment starts at this segment's hit point and reflects off the wall found
