@@ -78,20 +78,20 @@ namespace RenroRex
             if (type==0)
             {
                 // Layer bits 9, 10 and 12; type 1 leaves out layer 10.
-                type_layer = 1 << 10 | 1 << 9 | 1 << 12;//0 敌方
+                type_layer = 1 << (int)Enum_GameLayer.Wall | 1 << (int)Enum_GameLayer.Unit | 1 << (int)Enum_GameLayer.Prop;//0 敌方
             }
             else
             {
-                type_layer = 1 << 9 | 1 << 12;//1 自己
+                type_layer = 1 << (int)Enum_GameLayer.Unit | 1 << (int)Enum_GameLayer.Prop;//1 自己
             }
             Collider[] cols = Physics.OverlapSphere(item._Transform.position, item._ViewData.M_Sphere_Range, type_layer);
             foreach (var ite in cols)
             {
-                EntityBaseData stone = ite.GetComponent<EntityBaseData>();
+                EntityBaseData seen = ite.GetComponent<EntityBaseData>();
                 // A collider without EntityBaseData adds a null entry once.
-                if (!item._BaseData.M_View_All.Contains(stone))
+                if (!item._BaseData.M_View_All.Contains(seen))
                 {
-                    item._BaseData.M_View_All.Add(stone);
+                    item._BaseData.M_View_All.Add(seen);
                 }
             }
         }
@@ -102,7 +102,7 @@ namespace RenroRex
             {
                 return;
             }
-            int layer = 1 << 9 | 1 << 10 | 1 << 12;//0 敌方
+            int layer = 1 << (int)Enum_GameLayer.Unit | 1 << (int)Enum_GameLayer.Wall | 1 << (int)Enum_GameLayer.Prop;//0 敌方
             int step = 5; // 射线间距，可以调整
             // Casts 73 rays at 5-degree steps, relative to the unit's facing; -180 and 180 point
             // the same way.
@@ -115,10 +115,10 @@ namespace RenroRex
                 Physics.Raycast(item._Transform.position, direction, out hit, item._ViewData.M_Sphere_Range, layer);
                 if (hit.transform != null)
                 {
-                    EntityBaseData stone = hit.transform.GetComponent<EntityBaseData>();
-                    if (!item._BaseData.M_View_All.Contains(stone))
+                    EntityBaseData seen = hit.transform.GetComponent<EntityBaseData>();
+                    if (!item._BaseData.M_View_All.Contains(seen))
                     {
-                        item._BaseData.M_View_All.Add(stone);
+                        item._BaseData.M_View_All.Add(seen);
                     }
                 }
             }
@@ -130,7 +130,7 @@ namespace RenroRex
             {
                 return;
             }
-            int layer = 1 << 10 | 1 << 9 | 1 << 12;//0 敌方
+            int layer = 1 << (int)Enum_GameLayer.Wall | 1 << (int)Enum_GameLayer.Unit | 1 << (int)Enum_GameLayer.Prop;//0 敌方
             Vector3 fwd = item._Transform.TransformDirection(Vector3.forward);
             RaycastHit[] hits = Physics.RaycastAll(item._Transform.position, fwd, item._ViewData.M_Ray_Range, layer);
             if (hits.Length == 0)
@@ -139,10 +139,10 @@ namespace RenroRex
             }
             for (int i = 0; i < hits.Length; i++)
             {
-                EntityBaseData stone = hits[i].transform.GetComponent<EntityBaseData>();
-                if (!item._BaseData.M_View_All.Contains(stone))
+                EntityBaseData seen = hits[i].transform.GetComponent<EntityBaseData>();
+                if (!item._BaseData.M_View_All.Contains(seen))
                 {
-                    item._BaseData.M_View_All.Add(stone);
+                    item._BaseData.M_View_All.Add(seen);
                 }
             }
           
@@ -158,15 +158,15 @@ namespace RenroRex
             {
                 return;
             }
-            int type = 1 << 9 | 1 << 12;//1 自己
+            int layer = 1 << (int)Enum_GameLayer.Unit | 1 << (int)Enum_GameLayer.Prop;//1 自己
             Vector3 halfSize = new Vector3(item._ViewData.M_Box_Range_X, 1, item._ViewData.M_Box_Range_Z);
-            Collider[] cols = Physics.OverlapBox(item._Transform.position, halfSize, Quaternion.Euler(item._Transform.eulerAngles), type);       
+            Collider[] cols = Physics.OverlapBox(item._Transform.position, halfSize, Quaternion.Euler(item._Transform.eulerAngles), layer);       
             foreach (var ite in cols)
             {
-                EntityBaseData stone = ite.GetComponent<EntityBaseData>();
-                if (!item._BaseData.M_View_All.Contains(stone))
+                EntityBaseData seen = ite.GetComponent<EntityBaseData>();
+                if (!item._BaseData.M_View_All.Contains(seen))
                 {
-                    item._BaseData.M_View_All.Add(stone);
+                    item._BaseData.M_View_All.Add(seen);
                 }
             }
         }
