@@ -481,9 +481,9 @@ namespace RenroRex
 		{
 			// The pool grows with the level band within each 50-level cycle, with at least 2
 			// candidates. Level 27 gives (26%50)/5=5 candidates; levels 1 to 15 give 2.
-			var	MonsterId	= (levelData.m_Id-1)%50/5	;
+			var	_PoolSize	= (levelData.m_Id-1)%50/5	;
 			var _RandomMonster	=new List<int>();
-			for(var i=0;i<(MonsterId > 1 ? MonsterId : 2);i++)
+			for(var i=0;i<(_PoolSize > 1 ? _PoolSize : 2);i++)
 			{
 				_RandomMonster.Add(cfg_Level.MonterEntity[i]);
 			}
@@ -495,9 +495,9 @@ namespace RenroRex
 		private void MainCameraPos()
 		{
 			Vector3		_DeltaPos	;
-			int			_Val		;
+			int			_FollowCount		;
 
-			_Val	=Game.C_PlayerData._World._Data.m_Follow.Count;
+			_FollowCount	=Game.C_PlayerData._World._Data.m_Follow.Count;
 			_DeltaPos=new Vector3(0,0,6);	//由于角度问题摄像机位置始终要拉近6个单位
 			var _Group		=new List<int>{
 				1,
@@ -515,9 +515,9 @@ namespace RenroRex
 			};
 		 	// The camera height and pullback step up with follower count using the same ring
 		 	// thresholds as HeroPos. The look-at target sits 6 units closer in Z than the camera.
-		 	var _Rand	=Game.C_RandSeed.Array_Index(_Val,_Group);
-			MainCamera.localPosition	=_Pos[_Rand];	;
-			MainCamera.GetComponent<CameraLookAt>().IniLookAtPos		=_Pos[_Rand]-_DeltaPos;
+		 	var _Ring	=Game.C_RandSeed.Array_Index(_FollowCount,_Group);
+			MainCamera.localPosition	=_Pos[_Ring];
+			MainCamera.GetComponent<CameraLookAt>().IniLookAtPos		=_Pos[_Ring]-_DeltaPos;
 
 
 		}
@@ -571,25 +571,25 @@ namespace RenroRex
 				180,210,240,270,300,
 			};
 			//随机阵型
-			var _Rand	=Game.C_RandSeed.Array_Index(IndexId,_Index);
+			var _Ring	=Game.C_RandSeed.Array_Index(IndexId,_Index);
 			//行数 列数
 			var	row	=1 ;
 			var	col	=1 ;
-			if(_Rand>0)
+			if(_Ring>0)
 			{
-				// For ring _Rand the row is the seat number inside that ring, counted from the
+				// For ring _Ring the row is the seat number inside that ring, counted from the
 				// previous threshold. Col is the width between the two thresholds. For example,
 				// IndexId 9 in ring 1 gives row=9-1=8 and col=7-1=6.
-				row=IndexId-_Index[_Rand-1];	//行数
-				col=_Index[_Rand]-_Index[_Rand-1];	//列数
+				row=IndexId-_Index[_Ring-1];	//行数
+				col=_Index[_Ring]-_Index[_Ring-1];	//列数
 			}
 			else
 			{
 				row=IndexId;
-				col=_Index[_Rand];
+				col=_Index[_Ring];
 			}
 			//每排个数
-			var	_Rot=_Group[_Rand];
+			var	_Rot=_Group[_Ring];
 			//角度计算
 			float angle = 0f;
 			// Seat angles alternate sides: even rows go negative and odd rows go positive,
@@ -600,7 +600,7 @@ namespace RenroRex
 				float index = (row - 1) / 2 + 0.5f;
 				// Guards against division by zero when a ring has a single column; in that case
 				// the whole _RotY span is the step.
-				float x0 = col - 1 == 0 ? _RotY[_Rand] : _RotY[_Rand] / (col - 1); 
+				float x0 = col - 1 == 0 ? _RotY[_Ring] : _RotY[_Ring] / (col - 1); 
 
 				if (row % 2 == 0)
 				{
@@ -614,7 +614,7 @@ namespace RenroRex
 			else
 			{
 				float index = row / 2;
-				float x0 =col - 1 == 0 ? _RotY[_Rand] : _RotY[_Rand] / (col - 1) ; 
+				float x0 =col - 1 == 0 ? _RotY[_Ring] : _RotY[_Ring] / (col - 1) ; 
 
 				if (row % 2 == 0)
 				{
@@ -633,11 +633,11 @@ namespace RenroRex
 			var z1 = _Rot - offset;
 
 			//坐标
-			pos.x			=(x1*Mathf.Cos((angle/180f)*3.1415927f)+z1*Mathf.Sin((angle/180f)*3.1415927f))*_RowScale[_Rand];
+			pos.x			=(x1*Mathf.Cos((angle/180f)*Mathf.PI)+z1*Mathf.Sin((angle/180f)*Mathf.PI))*_RowScale[_Ring];
 			// Rotates the local point (x1, z1) by angle about the Y axis and then adds back the
 			// 10-unit offset. Row scale shrinks only the X spread, so outer rings fan narrower,
 			// not shorter.
-			pos.z			=	z1*Mathf.Cos((angle/180f)*3.1415927f)-x1*Mathf.Sin((angle/180f)*3.1415927f)+offset;
+			pos.z			=	z1*Mathf.Cos((angle/180f)*Mathf.PI)-x1*Mathf.Sin((angle/180f)*Mathf.PI)+offset;
 			return pos;
 		}
 		//设置地图
@@ -689,15 +689,15 @@ namespace RenroRex
 						_Name=Game.C_RandSeed.Array_RandSelet(_Map.Tile_Shadow,false,1)[0];
 					}
 
-					Transform temp	= Game.C_ObjectPool.SpawnObjByName(_Name,UnitSpawnData.m_BattleTra[1],new Vector3(i,0,j));
-					temp.localScale=new Vector3(1,1,1);
+					Transform tile	= Game.C_ObjectPool.SpawnObjByName(_Name,UnitSpawnData.m_BattleTra[1],new Vector3(i,0,j));
+					tile.localScale=new Vector3(1,1,1);
 					if(NewLayer)
 					{
-						Layer_New.Add(temp);
+						Layer_New.Add(tile);
 					}
 					else
 					{
-						Layer_Old.Add(temp);
+						Layer_Old.Add(tile);
 					}
 				}
 			}
