@@ -77,30 +77,30 @@ namespace RenroRex
            
             int size = 30;
             Debug.Log("A*寻路");
-            Vector3 tempA = new Vector3(item.entityBase.M_Order_Piont._X, 0, item.entityBase.M_Order_Piont._Z );
-            Vector3 means = tempA - item.transform.position;
+            Vector3 orderPos = new Vector3(item.entityBase.M_Order_Piont._X, 0, item.entityBase.M_Order_Piont._Z );
+            Vector3 toOrder = orderPos - item.transform.position;
             // Beyond 15 units the unit jumps to its follow target; beyond 30 it jumps straight to
             // the order point.
-            if (means.magnitude >= 15)
+            if (toOrder.magnitude >= 15)
             {
                 if (item.PathOderData.FollowTarget != null)
                 {
                     item.transform.position = item.PathOderData.FollowTarget.transform.position;
                     return;
                 }
-                means = tempA - item.transform.position;
-                if (means.magnitude >= 30)
+                toOrder = orderPos - item.transform.position;
+                if (toOrder.magnitude >= 30)
                 {
-                    item.transform.position = tempA;
+                    item.transform.position = orderPos;
                     return;
                 }
                             
             }
             // A clear line lets the unit head straight for the point without A*.
-            if (!Function_Condition.RayFwd(item.transform, tempA))
+            if (!Function_Condition.RayFwd(item.transform, orderPos))
             {
                 item.PathOderData.PathPoint.Clear();
-                item.PathOderData.PathPoint.Add(tempA);
+                item.PathOderData.PathPoint.Add(orderPos);
                 
                 return;
             }
@@ -110,7 +110,7 @@ namespace RenroRex
             // is 61 by 61 cells.
             Vector2Int iniPos =new  Vector2Int(size,size);
             // Example: a unit at x 10.4 and a target at x 25 gives target cell 25 - 10 + 30 = 45.
-            Vector2Int targetpos= new Vector2Int(Mathf.RoundToInt(tempA.x)- Mathf.RoundToInt(item.transform.position.x)+ size, Mathf.RoundToInt(tempA.z)- Mathf.RoundToInt(item.transform.position.z)+ size);
+            Vector2Int targetpos= new Vector2Int(Mathf.RoundToInt(orderPos.x)- Mathf.RoundToInt(item.transform.position.x)+ size, Mathf.RoundToInt(orderPos.z)- Mathf.RoundToInt(item.transform.position.z)+ size);
             List<Vector2Int> AstarPath = Function_Battle.AstarPath(iniPos, targetpos, Road_Pos);
             if (AstarPath.Count == 0)
             {
