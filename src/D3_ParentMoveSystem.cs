@@ -42,10 +42,10 @@ namespace RenroRex
                         // Turns the offset around the parent by the change in yaw, in degrees,
                         // converted to radians. The child's height is dropped to the parent's
                         // level.
-                        Vector3 ofe = item.Transform.position - item.ParentData.M_ParentTarget.position;
-                        float th = item.ParentData.M_ParentTarget.eulerAngles.y - item.ParentData.M_Angle.y;
-                        float newX = ofe.x * Mathf.Cos(th / 180 * Mathf.PI) + ofe.z * Mathf.Sin(th / 180 * Mathf.PI);
-                        float newZ = ofe.z * Mathf.Cos(th / 180 * Mathf.PI) - ofe.x * Mathf.Sin(th / 180 * Mathf.PI);
+                        Vector3 offset = item.Transform.position - item.ParentData.M_ParentTarget.position;
+                        float deltaYaw = item.ParentData.M_ParentTarget.eulerAngles.y - item.ParentData.M_Angle.y;
+                        float newX = offset.x * Mathf.Cos(deltaYaw / 180 * Mathf.PI) + offset.z * Mathf.Sin(deltaYaw / 180 * Mathf.PI);
+                        float newZ = offset.z * Mathf.Cos(deltaYaw / 180 * Mathf.PI) - offset.x * Mathf.Sin(deltaYaw / 180 * Mathf.PI);
                         item.Transform.position = item.ParentData.M_ParentTarget.position + new Vector3(newX, 0, newZ);
                         item.ParentData.M_Angle = item.ParentData.M_ParentTarget.eulerAngles; 
                     }
