@@ -9,7 +9,7 @@ namespace RenroRex
         public Transform LookAtTransform;
     private Vector3 deltaPos = Vector3.zero;
     private float Level = 10;
-    private int Num = 0;
+    private int ShakeFrames = 0;
     void Awake()
     {
         // Integer division: Values 3 gives Level 10, so offsets reach 0.1 units. Ten frames are
@@ -22,9 +22,9 @@ namespace RenroRex
                 if (C_SetData.CameraSnake)
                 {
                     Level = 30 / (int)p.Values;
-                    if (Num <= 3)
+                    if (ShakeFrames <= 3)
                     {
-                        Num += 10;
+                        ShakeFrames += 10;
                     }
                 }
             }
@@ -43,15 +43,15 @@ namespace RenroRex
                 transform.position = this.IniLookAtPos + new Vector3(LookAtTransform.position.x, 0, LookAtTransform.position.z);
                 deltaPos = Vector3.zero;
             }
-        if (Num>0)
+        if (ShakeFrames>0)
         {
             // Removes last frame's offset before adding a new one, so the shake does not drift.
             transform.localPosition -= deltaPos;
             deltaPos = Random.insideUnitSphere/ Level;
             transform.localPosition += deltaPos;
-            Num--;
+            ShakeFrames--;
             // The last offset is taken off when the shake ends.
-            if (Num == 0)
+            if (ShakeFrames == 0)
             {
                 transform.localPosition -= deltaPos;
                 deltaPos = Vector3.zero;
