@@ -78,8 +78,8 @@ namespace UnityEngine
                 return rt;
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rtp in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (rtp != null && GetComponent(rtp) == null) AddComponent(rtp);
+                foreach (var requiredType in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    if (requiredType != null && GetComponent(requiredType) == null) AddComponent(requiredType);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             if (inScene) Engine.ComponentAdded(c);

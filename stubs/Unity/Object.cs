@@ -118,7 +118,7 @@ namespace UnityEngine
             return dst;
         }
 
-        static readonly Assembly Engine_ = typeof(Object).Assembly;
+        static readonly Assembly EngineAssembly = typeof(Object).Assembly;
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
         static readonly object Keep = new object();
 
@@ -132,7 +132,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                    if (t.Assembly != Engine_ && (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)))) continue;
+                    if (t.Assembly != EngineAssembly && (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)))) continue;
                     list.Add(f);
                 }
             return fieldCache[type] = list.ToArray();
@@ -170,8 +170,8 @@ namespace UnityEngine
                 foreach (var e in l) { var ce = CopyValue(e, map, depth + 1); if (ce == Keep) return Keep; nl.Add(ce); }
                 return nl;
             }
-            if (t.IsValueType && t.Assembly == Engine_) return v;
-            if (t.Assembly != Engine_ && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericType
+            if (t.IsValueType && t.Assembly == EngineAssembly) return v;
+            if (t.Assembly != EngineAssembly && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericType
                 && t.Assembly != typeof(object).Assembly)
             {
                 var n = t.IsValueType ? Activator.CreateInstance(t) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
