@@ -28,11 +28,11 @@ public static class Program
 
     static void Run(string[] w)
     {
-        float dx = 0, dy = 0, s = 0;
+        float dx = 0, dy = 0, seconds = 0;
         switch (w[0])
         {
-            case "wait" when w.Length == 2 && Number(w[1], out s):
-                Frames(Mathf.RoundToInt(s / 0.02f));
+            case "wait" when w.Length == 2 && Number(w[1], out seconds):
+                Frames(Mathf.RoundToInt(seconds / Engine.DeltaTime));
                 break;
             case "screen" when w.Length == 1:
                 foreach (var root in Engine.Roots()) Print(root, 0, new List<GameObject>());
