@@ -266,20 +266,20 @@ namespace RenroRex
                 if (Game.GameMod == 2)
                 {
                     bool upSave = false;
-                    foreach (var tmemp in C_PlayerData._Play._Data._UnLockAchieve)
+                    foreach (var achieveId in C_PlayerData._Play._Data._UnLockAchieve)
                     {
                         string key = "ACHIEVEMENT_";
-                        string key2 = "";
+                        string pad = "";
                         // Ids below 10 get a zero pad, so 7 becomes ACHIEVEMENT_07.
-                        if (tmemp < 10)
+                        if (achieveId < 10)
                         {
-                            key2 = "0";
+                            pad = "0";
                         }
-                        string keyfull = key + key2 + tmemp;
-                        bool pp = false;
-                        Steamworks.SteamUserStats.GetAchievement(keyfull, out pp);
+                        string keyfull = key + pad + achieveId;
+                        bool achieved = false;
+                        Steamworks.SteamUserStats.GetAchievement(keyfull, out achieved);
                         // Only sets achievements Steam doesn't yet report as earned.
-                        if (pp == false)
+                        if (achieved == false)
                         {
                             upSave = true;
                             Steamworks.SteamUserStats.SetAchievement(keyfull);
