@@ -174,13 +174,13 @@ namespace RenroRex
             // The multipliers stack multiplicatively: all-damage, then class, then attack type.
             // Each one is applied as (1 + bonus).
             hero_Damage *= (1+Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_AllDamage));
-            if (Basedata.HeroClass == 0)
+            if (Basedata.HeroClass == (int)Enum_Hero_Class.Knight)
             {
                 hero_Damage *= (1+Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_KnightDamage));
-            } else if (Basedata.HeroClass == 1)
+            } else if (Basedata.HeroClass == (int)Enum_Hero_Class.Mage)
             {
                 hero_Damage *= (1+Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_MageDamagee));
-            }else if (Basedata.HeroClass == 2)
+            }else if (Basedata.HeroClass == (int)Enum_Hero_Class.Hunter)
             {
                 hero_Damage *= (1+Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_HunterDamagee));
             }
@@ -190,15 +190,15 @@ namespace RenroRex
             if (AttackType == 0)
             {
                 hero_Damage *=( 1+Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_NormalDamagee));
-                hero_Damage *= (1+M_HeroAtt[45]);
+                hero_Damage *= (1+M_HeroAtt[(int)Enum_Battle_Att.B_NormalDamagee]);
             }else if (AttackType == 1)
             {
                 hero_Damage *=( 1+Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_HitDamagee));
-                hero_Damage *= (1+M_HeroAtt[44]);
+                hero_Damage *= (1+M_HeroAtt[(int)Enum_Battle_Att.B_HitDamagee]);
             }else if (AttackType == 2)
             {
                 hero_Damage *=( 1+Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.B_SpelllDamagee));
-                hero_Damage *= (1+M_HeroAtt[46]);
+                hero_Damage *= (1+M_HeroAtt[(int)Enum_Battle_Att.B_SpelllDamagee]);
             }
 
             if (nextLevelAdd)
@@ -209,22 +209,22 @@ namespace RenroRex
         } 
         public double HeroMetalDamage()//勋章提升计算公式
         {
-            double num = 0;
+            double multiplier = 0;
             int metal = M_Medal;
             if (metal == 0)
             {
-                num = 0;
+                multiplier = 0;
             }
             else
             {
-                int[] array = Game.C_CfgData.DataCfg_Setting[13].ValArray;
+                int[] medalLevels = Game.C_CfgData.DataCfg_Setting[13].ValArray;
                 // The medal multiplier is 1000 raised to the difference between two table entries
                 // divided by 66.666. A difference of 66.666 therefore gives ×1000. The table must
                 // hold at least M_IndexId + M_Medal entries.
-                num = Math.Pow(1000, (array[metal + M_IndexId - 1] - array[M_IndexId - 1]) / 66.666f );
+                multiplier = Math.Pow(1000, (medalLevels[metal + M_IndexId - 1] - medalLevels[M_IndexId - 1]) / 66.666f );
             }
 
-            return num;
+            return multiplier;
         }
         public double LevelUPCost(int levelUp = 1,int Setlevel = -1)//升级费用计算
         {
@@ -239,7 +239,6 @@ namespace RenroRex
                 level =M_Level+levelUp-2;
             }
             _LevelUp_Cost = Basedata.Cost_Val * Math.Pow(Basedata.Cost_Arg, level);
-            var array = Game.C_CfgData.DataCfg_Setting[13].ValArray;
             // On top of the config curve, the cost grows by ×1000 for every 100 levels.
             _LevelUp_Cost *= Math.Pow(1000, level / 100f);
             // Cost-reduction bonuses are floored at 1%, so the cost never becomes zero or
@@ -264,8 +263,7 @@ namespace RenroRex
             int _learnLevel = Game.C_CfgData.DataCfg_HeroSkill[Skill].learnLevel;
             // A skill costs ten times the level-up cost at its learn level. Skills with learn
             // level 0 are free.
-            var _LevelUp_Cost = LevelUPCost(1,_learnLevel)*10;
-            return _LevelUp_Cost;
+            return LevelUPCost(1,_learnLevel)*10;
         }
 
     }
@@ -313,14 +311,14 @@ namespace RenroRex
         public bool SetStory()//获取关卡地图
         {
             Cfg_Level levelData = GetCfgLevel();
-            int worldId = Game.C_PlayerData._Play._Data.m_Return[Game.C_PlayerData._World._Data.m_WorldId];
+            int returnCount = Game.C_PlayerData._Play._Data.m_Return[Game.C_PlayerData._World._Data.m_WorldId];
             // A story scene plays once: it is chosen only if it is configured for this world and
-            // not yet seen. worldId is used as an index into Story.
-            if (worldId <= 3 &&levelData.Story[worldId] > 0 && !Game.C_PlayerData._Play._Data.m_Story.Contains(levelData.Story[worldId]))
+            // not yet seen. returnCount is used as an index into Story.
+            if (returnCount <= 3 &&levelData.Story[returnCount] > 0 && !Game.C_PlayerData._Play._Data.m_Story.Contains(levelData.Story[returnCount]))
             {
                
                
-                m_AreaId = levelData.Story[worldId];
+                m_AreaId = levelData.Story[returnCount];
                 m_Type = Enum_Level_Type.Stroy;
                 
                 return true;
