@@ -47,8 +47,8 @@ namespace RenroRex
         /// <returns></returns>
         public static string ShowDoubleVal(double val,bool smartInt=true,string format="F2")
         {
-            string Val = "";
-            string[] s1 = { "K", "M", "G", "T", "P","aa", "bb", "cc", "dd", "ee", "ff", "gg", "hh", "ii", "jj", "kk", "ll", "mm", "nn", "oo", "pp", "qq", "rr", "ss", "tt","uu", "vv", "ww", "xx", "yy", "zz",
+            string text = "";
+            string[] suffixes = { "K", "M", "G", "T", "P","aa", "bb", "cc", "dd", "ee", "ff", "gg", "hh", "ii", "jj", "kk", "ll", "mm", "nn", "oo", "pp", "qq", "rr", "ss", "tt","uu", "vv", "ww", "xx", "yy", "zz",
                                            "πa","πb","πc","πd","πe","πf","πg","πh","πi","πj","πk","πl","πm","πn","πo","πp","πq","πr","πs","πt","πu", "πv", "πw", "πx", "πy", "πz",
                                            "Ωa","Ωb","Ωc","Ωd","Ωe","Ωf","Ωg","Ωh","Ωi","Ωj","Ωk","Ωl","Ωm","Ωn","Ωo","Ωp","Ωq","Ωr","Ωs","Ωt","Ωu", "Ωv", "Ωw", "Ωx", "Ωy", "Ωz" };
             if (Game.C_SetData.LetterCount)
@@ -59,33 +59,33 @@ namespace RenroRex
                 {
                     if (smartInt)
                     {
-                        Val = ((int)val).ToString();
+                        text = ((int)val).ToString();
                     }
                     else
                     {
-                        Val = val.ToString(format);
+                        text = val.ToString(format);
                     }
-                    return Val;
+                    return text;
                 }
                 else
                 {
                     // Tier i covers [10^(3(i-1)), 10^(3i)) and divides by 10^(3(i-1)), so 12345
                     // shows as "12.35K" with F2; past the last suffix the loop ends and falls
                     // through to E2.
-                    for (int i = 2; i < (s1.Length + 2); i++)
+                    for (int i = 2; i < (suffixes.Length + 2); i++)
                     {
                         if (val < Math.Pow(10, i * 3))
                         {
-                            Val = (val / Math.Pow(10, (i - 1) * 3)).ToString(format) + s1[(i - 2)];
-                            return Val;
+                            text = (val / Math.Pow(10, (i - 1) * 3)).ToString(format) + suffixes[(i - 2)];
+                            return text;
                         }
                     }
                 }
             }
             // Reached when LetterCount is off or the value is beyond the last suffix tier;
             // scientific notation with two decimals.
-            Val = (val).ToString("E2");
-            return Val;
+            text = (val).ToString("E2");
+            return text;
         }
         /// <summary>
         /// 显示属性值
@@ -95,176 +95,176 @@ namespace RenroRex
         /// <returns></returns>
         public static string ShowAttVal(Enum_Battle_Att AttType, double val)
         {
-            string Val = "";
+            string text = "";
             switch (AttType)
             {
                 case Enum_Battle_Att.P_ManaMax:        // 魔力上限
-                    Val = ShowDoubleVal(val,true,"F0");
+                    text = ShowDoubleVal(val,true,"F0");
                     break;
                 case Enum_Battle_Att.P_ManaAdd:        // 魔力增加
-                    Val = "+" + ShowDoubleVal(val,false,"F1");
+                    text = "+" + ShowDoubleVal(val,false,"F1");
                     break;
                 case Enum_Battle_Att.P_KillManaAdd:     // 击杀获得魔力
-                    Val = ShowDoubleVal(val, false, "F1");
+                    text = ShowDoubleVal(val, false, "F1");
                     break;
                 case Enum_Battle_Att.P_FastLevelTime:   // 快速战斗时间
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.P_BossTime:        // boss挑战倒计时时间
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
 
                 case Enum_Battle_Att.M_SwordBase:    // 剑士魔力基础
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.M_UnityBase:    // 圣职者魔力基础
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.M_BlessBase:    // 祝福魔力基础
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.M_SwordMax:    // 剑士魔力上限
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.M_UnityMax:    // 圣职者魔力上限
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.M_BlessMax:    // 祝福魔力上限
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.M_Chess:        // 棋子魔力提升（魔力增益*棋子魔力）
                     // Stored as a fraction and shown as a percent, e.g. 0.125 becomes "+12.50%".
-                    Val = "+" + ShowDoubleVal(val * 100, false, "F2") + "%";
+                    text = "+" + ShowDoubleVal(val * 100, false, "F2") + "%";
                     break;
 
                 // 大天使
                 case Enum_Battle_Att.M_FuriousBase:    // 大天使
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.M_FuriousMax:    // 大天使
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
 
                 case Enum_Battle_Att.B_AllDamage:        // 所有
                     // Multiplier bonuses are stored as the extra part, so 0.25 shows as " X1.25".
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.B_KnightDamage:     // 剑士伤害提升
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.B_MageDamagee:      // 圣职者
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.B_HunterDamagee:    // 森林之女
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.B_HitDamagee:       // 造成伤害
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.B_NormalDamagee:    // 普通攻击
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.B_SpelllDamagee:    // 技能
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.B_BossDamagee:      // boss
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.B_MonsterDamagee:   // 小怪
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.B_CirtDamagee:    // 暴击
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.B_NormalCoolDwone:    // 普通攻击冷却缩短
-                    Val = ShowDoubleVal(val*100, false, "F2") + "%";
+                    text = ShowDoubleVal(val*100, false, "F2") + "%";
                     break;
                 case Enum_Battle_Att.B_KnightNormalCrit:    // 剑士造成伤害几率暴击
-                    Val = ShowDoubleVal(val * 100, false, "F2") + "%";
+                    text = ShowDoubleVal(val * 100, false, "F2") + "%";
                     break;
                 case Enum_Battle_Att.B_MageNormalCrit:    // mage
-                    Val = ShowDoubleVal(val * 100, false, "F2") + "%";
+                    text = ShowDoubleVal(val * 100, false, "F2") + "%";
                     break;
                 case Enum_Battle_Att.B_HunterNormalCrit:    // hunter
-                    Val = ShowDoubleVal(val * 100, false, "F2") + "%";
+                    text = ShowDoubleVal(val * 100, false, "F2") + "%";
                     break;
 
                 case Enum_Battle_Att.S_Skill_10_ManaAdd:   // 风神
-                    Val = ShowDoubleVal(val, true, "F0");
+                    text = ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.S_Skill_11_ManaAdd:    // 火神
-                    Val = ShowDoubleVal(val, true, "F0");
+                    text = ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.S_Skill_12_ManaAdd:    // 水神
-                    Val = ShowDoubleVal(val, true, "F0");
+                    text = ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.S_Skill_13_ManaAdd:    // 雷神
-                    Val = ShowDoubleVal(val, true, "F0");
+                    text = ShowDoubleVal(val, true, "F0");
                     break;
 
                 case Enum_Battle_Att.S_Skill_10_TimeAdd:   // 风神
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.S_Skill_11_TimeAdd:    // 火神
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.S_Skill_12_TimeAdd:    // 水神
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
                 case Enum_Battle_Att.S_Skill_13_TimeAdd:    // 雷神
-                    Val = "+" + ShowDoubleVal(val, true, "F0");
+                    text = "+" + ShowDoubleVal(val, true, "F0");
                     break;
 
                 case Enum_Battle_Att.I_GoldAll:         // 所有     
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.I_GoldBoss:         // boss
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.I_GoldMonster:      // 杀怪
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.I_GoldBox:          // 宝箱
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.I_GoldOutLine:     // 离线
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.I_GoldVillager:     // 撞村民
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
                 case Enum_Battle_Att.I_RunesGet:     // 符文获取
-                    Val = " X" + ShowDoubleVal(val + 1, false, "F2");
+                    text = " X" + ShowDoubleVal(val + 1, false, "F2");
                     break;
 
                 case Enum_Battle_Att.R_Crit:        // 暴击几率提升
-                    Val = "+" + ShowDoubleVal(val * 100, false, "F2") + "%";
+                    text = "+" + ShowDoubleVal(val * 100, false, "F2") + "%";
                     break;
                 case Enum_Battle_Att.R_MonsterBox:     // 怪物掉落流氓等宝箱几率
-                    Val = ShowDoubleVal(val * 100, false, "F2") + "%";
+                    text = ShowDoubleVal(val * 100, false, "F2") + "%";
                     break;
                 case Enum_Battle_Att.R_BossMatal:     // boss出现几率
-                    Val = "+" + ShowDoubleVal(val * 100, false, "F2") + "%";
+                    text = "+" + ShowDoubleVal(val * 100, false, "F2") + "%";
                     break;
 
                 case Enum_Battle_Att.D_HeroCost:     // 英雄花费
-                    Val = ShowDoubleVal(val * 100, false, "F2") + "%";
+                    text = ShowDoubleVal(val * 100, false, "F2") + "%";
                     break;
                 case Enum_Battle_Att.D_BossHp:     // boss血量
-                    Val = ShowDoubleVal(val * 100, false, "F2") + "%";
+                    text = ShowDoubleVal(val * 100, false, "F2") + "%";
                     break;
                 case Enum_Battle_Att.D_MonsterHp:     // 怪物血量
-                    Val = ShowDoubleVal(val * 100, false, "F2") + "%";
+                    text = ShowDoubleVal(val * 100, false, "F2") + "%";
                     break;
 
                 case Enum_Battle_Att.End:
-                    Val = ShowDoubleVal(val,true, "F2");
+                    text = ShowDoubleVal(val,true, "F2");
                     break;
                 // Types without a case return an empty string.
                 default:
                     break;
             }
-            return Val;
+            return text;
         }
         /// <summary>
         /// 怪物生命
@@ -311,18 +311,18 @@ namespace RenroRex
         /// <returns></returns>
         public static bool NeedMetal(bool MaxNum=false,int otherNum =0,int otherHero = 0)
         {
-            int val = otherNum;
+            int medals = otherNum;
             foreach (var item in Game.C_PlayerData._World._Data.m_Follow)
             {
-                val += item.Value.M_Medal;
+                medals += item.Value.M_Medal;
             }
             // With MaxNum the hero count comes from setting 12, otherwise from the followed heroes
             // plus otherHero, so a caller can ask about heroes not yet added.
-            int num= MaxNum?Game.C_CfgData.DataCfg_Setting[12].Val: Game.C_PlayerData._World._Data.m_Follow.Count+otherHero;
-            // Needed medals are the triangular number num*(num-1)/2, e.g. 5 heroes need 10 medals;
+            int heroCount= MaxNum?Game.C_CfgData.DataCfg_Setting[12].Val: Game.C_PlayerData._World._Data.m_Follow.Count+otherHero;
+            // Needed medals are the triangular number heroCount*(heroCount-1)/2, e.g. 5 heroes need 10 medals;
             // true means the total is still short.
-            int val2 = ((num * (num - 1)) / 2);
-            if (val >= val2)
+            int medalsNeeded = ((heroCount * (heroCount - 1)) / 2);
+            if (medals >= medalsNeeded)
             {
                 return false;
             }
@@ -349,16 +349,16 @@ namespace RenroRex
             // The int division runs first, so the level is floored to a multiple of 5 above 35
             // before dividing by 14: level 52 gives 17/5*5 = 15, 15/14 ≈ 1.07, then ^1.7. Any
             // level below 50 gives a base of at least 1 after the Max.
-            double num = Math.Pow(Math.Max(1f, (Game.C_PlayerData._World._Data.m_Level.m_Id - 35) / 5 * 5 / 14f), 1.7f);
+            double runes = Math.Pow(Math.Max(1f, (Game.C_PlayerData._World._Data.m_Level.m_Id - 35) / 5 * 5 / 14f), 1.7f);
             
-            num *= (1 + Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.I_RunesGet));
+            runes *= (1 + Game.C_TempData.Battle.C_GetAtt_Double(Enum_Battle_Att.I_RunesGet));
             // Small rewards are floored to a whole number with a minimum of 2; large ones keep
             // their fraction because they are shown with suffixes.
-            if (num < 1e3)
+            if (runes < 1e3)
             {
-                num = Math.Max(2, (int)num);
+                runes = Math.Max(2, (int)runes);
             }
-            return num;
+            return runes;
         }
 
     }
