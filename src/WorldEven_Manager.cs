@@ -117,8 +117,8 @@ namespace RenroRex
                 case 33:
                     // The integer Random.Range excludes its max, so the roll is 1 to Val. With Val
                     // 3 that gives 1, 2 or 3.
-                    int num = Random.Range(1, evenCfg.Val+1);
-                    Game.C_MsgEvent.SendMessage(EnumEvenKey.MazeManager, new EvenK_V("ChessUpNum",num));
+                    int upNum = Random.Range(1, evenCfg.Val+1);
+                    Game.C_MsgEvent.SendMessage(EnumEvenKey.MazeManager, new EvenK_V("ChessUpNum",upNum));
                     break;
                 //boss时间增加
                 case 34:
@@ -128,10 +128,10 @@ namespace RenroRex
                 case 35:
                     // Returns a key of m_Follow, which is then used both to level that hero and in
                     // the LevelUp message.
-                    int index = Game.C_RandSeed.RandomDic<HeroData>(Game.C_PlayerData._World._Data.m_Follow);
+                    int heroId = Game.C_RandSeed.RandomDic<HeroData>(Game.C_PlayerData._World._Data.m_Follow);
                     // Adds 1 to Val levels with the same exclusive-max rule as case 33.
-                    Game.C_PlayerData._World._Data.m_Follow[index].M_Level += Random.Range(1, evenCfg.Val + 1);
-                    Game.C_MsgEvent.SendMessage(EnumEvenKey.HeroUpData, new EvenK_V("LevelUp", index));
+                    Game.C_PlayerData._World._Data.m_Follow[heroId].M_Level += Random.Range(1, evenCfg.Val + 1);
+                    Game.C_MsgEvent.SendMessage(EnumEvenKey.HeroUpData, new EvenK_V("LevelUp", heroId));
                     break;
                 default:
                     break;
@@ -143,7 +143,7 @@ namespace RenroRex
         /// </summary>
         private void SeletFairy()
         {
-            List<int> list = new List<int>();
+            List<int> fairyIds = new List<int>();
             foreach (var item in Game.C_CfgData.DataCfg_SeletFairy)
             {
                 // A Level of 0 or below means no level gate. Otherwise the current level id must
@@ -154,9 +154,9 @@ namespace RenroRex
                     // play-data record. 0 means unlimited.
                     if(item.Value.GameNum>0)
                     {
-                        int num = 0;
-                        Game.C_PlayerData._Play._Data.m_SeletFairy.TryGetValue(item.Key, out num);
-                        if (num>= item.Value.GameNum)
+                        int picks = 0;
+                        Game.C_PlayerData._Play._Data.m_SeletFairy.TryGetValue(item.Key, out picks);
+                        if (picks>= item.Value.GameNum)
                         {
                             continue;
                         }
@@ -164,9 +164,9 @@ namespace RenroRex
                     // WorldNum is the same cap counted in world data.
                     if (item.Value.WorldNum > 0)
                     {
-                        int num = 0;
-                        Game.C_PlayerData._World._Data.m_SeletFairy.TryGetValue(item.Key, out num);
-                        if (num >= item.Value.WorldNum)
+                        int picks = 0;
+                        Game.C_PlayerData._World._Data.m_SeletFairy.TryGetValue(item.Key, out picks);
+                        if (picks >= item.Value.WorldNum)
                         {
                             continue;
                         }
@@ -176,52 +176,52 @@ namespace RenroRex
                     // current mailbox count, which matches the gate AddMail applies.
                     if (worldEvenCfg.WorldEvenId == 20 && worldEvenCfg.DicKey == 3)
                     {
-                        int num = 0;
-                        Game.C_PlayerData._World._Data.m_MailBox.TryGetValue(3, out num);
-                        if (!Function_World.NeedMetal(false, num, 0))
+                        int mailed = 0;
+                        Game.C_PlayerData._World._Data.m_MailBox.TryGetValue(3, out mailed);
+                        if (!Function_World.NeedMetal(false, mailed, 0))
                         {
                             continue;
                         }
                     }
-                    list.Add(item.Value.Id);
+                    fairyIds.Add(item.Value.Id);
                 }
             }
             // The picked config key is used both for the counters below and for the UI message.
-            int index = Game.C_RandSeed.Array_RandSelet(list, false)[0];
+            int fairyId = Game.C_RandSeed.Array_RandSelet(fairyIds, false)[0];
             // Counters rise at pick time, including when the ad screen is shown instead of the
             // event being applied.
-            if (Game.C_CfgData.DataCfg_SeletFairy[index].GameNum>0)
+            if (Game.C_CfgData.DataCfg_SeletFairy[fairyId].GameNum>0)
             {
-                if (Game.C_PlayerData._Play._Data.m_SeletFairy.ContainsKey(index))
+                if (Game.C_PlayerData._Play._Data.m_SeletFairy.ContainsKey(fairyId))
                 {
-                    Game.C_PlayerData._Play._Data.m_SeletFairy[index] += 1;
+                    Game.C_PlayerData._Play._Data.m_SeletFairy[fairyId] += 1;
                 }
                 else
                 {
-                    Game.C_PlayerData._Play._Data.m_SeletFairy.Add(index, 1);
+                    Game.C_PlayerData._Play._Data.m_SeletFairy.Add(fairyId, 1);
                 }
             }
-            if (Game.C_CfgData.DataCfg_SeletFairy[index].WorldNum > 0)
+            if (Game.C_CfgData.DataCfg_SeletFairy[fairyId].WorldNum > 0)
             {
-                if (Game.C_PlayerData._World._Data.m_SeletFairy.ContainsKey(index))
+                if (Game.C_PlayerData._World._Data.m_SeletFairy.ContainsKey(fairyId))
                 {
-                    Game.C_PlayerData._World._Data.m_SeletFairy[index]+=1;
+                    Game.C_PlayerData._World._Data.m_SeletFairy[fairyId]+=1;
                 }
                 else
                 {
-                    Game.C_PlayerData._World._Data.m_SeletFairy.Add(index, 1);
+                    Game.C_PlayerData._World._Data.m_SeletFairy.Add(fairyId, 1);
                 }
             }
-            if (Game.C_CfgData.DataCfg_SeletFairy[index].Ads==0)
+            if (Game.C_CfgData.DataCfg_SeletFairy[fairyId].Ads==0)
             {
                 // With no ad the fairy's event goes through the random roll again and can chain
                 // into another event.
-                WorldEvenCfg(Game.C_CfgData.DataCfg_SeletFairy[index].WorldEvenId);
+                WorldEvenCfg(Game.C_CfgData.DataCfg_SeletFairy[fairyId].WorldEvenId);
             }
             else
             {
                 Game.C_UI._ShowUIForms("04_UIPrefab/04_Battle/UIBattle_SeletFairy");
-                Game.C_MsgEvent.SendMessage(EnumEvenKey.SeletFairy, new EvenK_V("SeletFairy", index));
+                Game.C_MsgEvent.SendMessage(EnumEvenKey.SeletFairy, new EvenK_V("SeletFairy", fairyId));
             }
         }
 
@@ -269,10 +269,10 @@ namespace RenroRex
                 }
                 else if (item.Key == 5)
                 {
-                    int gail = 0;
-                    Game.C_PlayerData._World._Data.m_MailBox.TryGetValue(item.Key, out gail);
+                    int grail = 0;
+                    Game.C_PlayerData._World._Data.m_MailBox.TryGetValue(item.Key, out grail);
                     // At most one grail can sit in the mailbox.
-                    if (gail >=1)
+                    if (grail >=1)
                     {
                         continue;
                     }
