@@ -80,7 +80,7 @@ namespace RenroRex
 
                 // Fills keys 0 to 139 so indexing by any Enum_Battle_Att value below 140 never
                 // throws; an enum value of 140 or more would.
-                for (int i = 0; i < 140; i++)
+                for (int i = 0; i < (int)Enum_Battle_Att.End; i++)
                 {
                     _Data.m_World_Att.Add(i, 0f);
                 }
