@@ -11,14 +11,14 @@ namespace RenroRex
         // 获取的时间
         public int GetTime_Level;
 
-        float datTime;
+        float elapsed;
         void Update()
         {
             // Runs about once a minute, and any time past 60 seconds is dropped. The stored time
             // only moves forward, so a device clock set back is never saved.
-            if (datTime >= 60)
+            if (elapsed >= 60)
             {
-                datTime = 0;
+                elapsed = 0;
                 // 如果上次的大于，现在的
                 if (Convert.ToDateTime(Game.C_SetData.LastLogonTime) < DateTime.Now)
                 {
@@ -28,7 +28,7 @@ namespace RenroRex
             }
             else
             {
-                datTime += Time.deltaTime;
+                elapsed += Time.deltaTime;
             }
         }
         /// <summary>
@@ -42,11 +42,11 @@ namespace RenroRex
                 return;
             }
 
-            TimeSpan ts1 = DateTime.Now - Convert.ToDateTime(Game.C_SetData.LastLogonTime);
+            TimeSpan away = DateTime.Now - Convert.ToDateTime(Game.C_SetData.LastLogonTime);
             Game.C_SetData.LastLogonTime = DateTime.Now.ToString();
 
             // Capped at one day: 3 days away gives 86400, and 90 seconds gives 90.
-            GetTime_Level = Mathf.Min((int)ts1.TotalSeconds, 86400);
+            GetTime_Level = Mathf.Min((int)away.TotalSeconds, 86400);
             Debug.Log("离线时间秒=" + GetTime_Level);
         }
     }

@@ -183,11 +183,11 @@ namespace RenroRex
             // then throws.
             foreach (string name in namePathList)
             {
-                GameObject g = Object.Instantiate(Resources.Load<GameObject>(PathRot + name));
+                GameObject template = Object.Instantiate(Resources.Load<GameObject>(PathRot + name));
                 // The template is renamed to its path, because Unity would otherwise append
                 // "(Clone)" and the name would no longer match the pool key.
-                g.name = name;
-                AddPool(name, g, poolRoot);
+                template.name = name;
+                AddPool(name, template, poolRoot);
             }
         }
         /// <summary>
@@ -216,9 +216,9 @@ namespace RenroRex
             // 如果不存在
             if (!basePools.ContainsKey(name))
             {
-                GameObject g = Object.Instantiate(Resources.Load<GameObject>(PathRot + name));
-                g.name = name;
-                AddPool(name, g, poolRoot);
+                GameObject template = Object.Instantiate(Resources.Load<GameObject>(PathRot + name));
+                template.name = name;
+                AddPool(name, template, poolRoot);
                 return basePools[name].Spwan(parent, pos);
             }
             return basePools[name].Spwan(parent, pos);

@@ -22,34 +22,34 @@ namespace RenroRex
 
         public Transform Spwan(Transform parent, Vector3 pos)
         {
-            Transform obj = null;
-            while (_Free.Count > 0 && obj == null)
+            Transform item = null;
+            while (_Free.Count > 0 && item == null)
             {
-                obj = _Free[0];
+                item = _Free[0];
                 _Free.RemoveAt(0);
             }
-            if (obj == null)
+            if (item == null)
             {
-                obj = Object.Instantiate(_Template.gameObject).transform;
+                item = Object.Instantiate(_Template.gameObject).transform;
             }
             // MainObjectPool finds the pool again by this name.
-            obj.name = _Template.name;
-            obj.SetParent(parent, false);
-            obj.localPosition = pos;
-            obj.gameObject.SetActive(true);
-            return obj;
+            item.name = _Template.name;
+            item.SetParent(parent, false);
+            item.localPosition = pos;
+            item.gameObject.SetActive(true);
+            return item;
         }
 
-        public void DeSpawn(Transform obj, bool parentChange)
+        public void DeSpawn(Transform item, bool parentChange)
         {
-            obj.gameObject.SetActive(false);
+            item.gameObject.SetActive(false);
             if (parentChange)
             {
-                obj.SetParent(_Root, false);
+                item.SetParent(_Root, false);
             }
-            if (!_Free.Contains(obj))
+            if (!_Free.Contains(item))
             {
-                _Free.Add(obj);
+                _Free.Add(item);
             }
         }
     }
