@@ -22,10 +22,10 @@ namespace RenroRex
                 return _Values;
             }
         }
-        public EvenK_V(string key, object Values)
+        public EvenK_V(string key, object values)
         {
             this._Key = key;
-            this._Values = Values;
+            this._Values = values;
         }
     }
 }

@@ -11,20 +11,20 @@ namespace RenroRex{
         /// </summary>
         public void _AllBulitText(GameObject goParent)
         {
-            List<Transform> tran = new List<Transform>();
-            tran.AddRange(goParent.GetComponentsInChildren<Transform>(true));
-            for (int i = 0; i < tran.Count; i++)
+            List<Transform> children = new List<Transform>();
+            children.AddRange(goParent.GetComponentsInChildren<Transform>(true));
+            for (int i = 0; i < children.Count; i++)
             {
-                if (tran[i].name != "Text" && tran[i].name.Split('_')[0] == "Text")
+                if (children[i].name != "Text" && children[i].name.Split('_')[0] == "Text")
                 {
-                    string name = "";
+                    string txt = "";
                     // The part after the first underscore must parse as an int: "Text_12_a" uses
                     // 12, while "Text_" or "Text_a" throws.
-                    int id = int.Parse(tran[i].name.Split('_')[1]);
-                    name = GetLanguageTxt(id);
+                    int id = int.Parse(children[i].name.Split('_')[1]);
+                    txt = GetLanguageTxt(id);
                     // Every matched node must carry a Text component.
-                    tran[i].GetComponent<Text>().text = name;
-                    tran[i].GetComponent<Text>().font = _font;
+                    children[i].GetComponent<Text>().text = txt;
+                    children[i].GetComponent<Text>().font = _font;
                 }
             }
         }
@@ -83,16 +83,16 @@ namespace RenroRex{
             }
             string newData = "";
 
-            string[] text = data.Split('#');
-            if (text.Length == 1)
+            string[] parts = data.Split('#');
+            if (parts.Length == 1)
             {
                 return data;
             }
-            for (int i = 0; i < text.Length-1; i++)
+            for (int i = 0; i < parts.Length-1; i++)
             {
-                newData += text[i] + TextArg[i];
+                newData += parts[i] + TextArg[i];
             }
-            data = newData + text[text.Length - 1];
+            data = newData + parts[parts.Length - 1];
             return data;
         }
 

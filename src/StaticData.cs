@@ -76,14 +76,14 @@ namespace RenroRex
         private string[] GetData(string name)
         {
             Debug.Log("配置文件加载 =" + name);
-            string p = CfgPath + name;
-            TextAsset tt = Resources.Load<TextAsset>(p);
+            string path = CfgPath + name;
+            TextAsset asset = Resources.Load<TextAsset>(path);
             // A missing table stops the loading with an error.
-            if (tt==null)
+            if (asset==null)
             {
-                throw new System.IO.FileNotFoundException("配置文件缺失 =" + p);
+                throw new System.IO.FileNotFoundException("配置文件缺失 =" + path);
             }
-            return tt.ToString().Replace("\r", "").TrimEnd('\n').Split('\n');
+            return asset.ToString().Replace("\r", "").TrimEnd('\n').Split('\n');
         }
 
         /// <summary>
