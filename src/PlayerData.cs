@@ -56,16 +56,16 @@ namespace RenroRex
                 return null;
             }
 
-            StreamReader r = null;
-            r = File.OpenText(assetName);
-            if (null == r)
+            StreamReader reader = null;
+            reader = File.OpenText(assetName);
+            if (null == reader)
             {
                 Debug.Log("文件读取不成功=" + assetName);
                 return null;
             }
-            string json = r.ReadToEnd();
-            r.Close();
-            r.Dispose();
+            string json = reader.ReadToEnd();
+            reader.Close();
+            reader.Dispose();
             // An empty file is treated like a missing one: both return null.
             if (json.Length > 0)
                 return json;
@@ -108,12 +108,12 @@ namespace RenroRex
             string json = JsonConvert.SerializeObject(Instance);
             // CreateText creates or overwrites the file, so the previous save is replaced as a
             // whole.
-            StreamWriter sr = new FileInfo(path).CreateText();
+            StreamWriter writer = new FileInfo(path).CreateText();
             // WriteLine adds a trailing newline, so a saved file is never empty and the loaded
             // text ends with a line break.
-            sr.WriteLine(json);
-            sr.Close();
-            sr.Dispose();
+            writer.WriteLine(json);
+            writer.Close();
+            writer.Dispose();
         }
     }
 }
