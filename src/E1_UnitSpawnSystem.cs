@@ -131,7 +131,7 @@ namespace RenroRex
             EntityRes.localScale = item.Scale;
             // A Type-0 unit with RayX above 0.01 is expected to carry UVChainLightning; the line
             // is drawn 0.3 units above both given points.
-            if ((int)item.UnitType == 0 && cfg_Entity.RayX > 0.01f)
+            if (item.UnitType == Enum_UnitType.Skill && cfg_Entity.RayX > 0.01f)
             {
                 EntityRes.GetComponent<UVChainLightning>().IniLineRenderer(item.Effect_Star + new Vector3(0, 0.3f, 0), item.Effect_End + new Vector3(0, 0.3f, 0));
             }
@@ -231,9 +231,9 @@ namespace RenroRex
         {
             Game.C_MsgEvent.SendMessage(EnumEvenKey.MazeManager, new EvenK_V("JoystickTarget", EntityMain));
             Game.C_MsgEvent.SendMessage(EnumEvenKey.BattleManager, new EvenK_V("MainCameraLookAt", EntityMain));
-            EntityBaseData tt = EntityMain.GetComponent<EntityBaseData>();
-            Game.C_MsgEvent.SendMessage(EnumEvenKey.MazeManager, new EvenK_V("PlayerBaseData", tt));
-            tt.PlayerCont = true;
+            EntityBaseData baseData = EntityMain.GetComponent<EntityBaseData>();
+            Game.C_MsgEvent.SendMessage(EnumEvenKey.MazeManager, new EvenK_V("PlayerBaseData", baseData));
+            baseData.PlayerCont = true;
         }
         /// <summary>
         /// 更改表现层次
@@ -271,7 +271,7 @@ namespace RenroRex
             baseData.UnitId = UnitId;
             baseData.CfgId = cfg_Entity.Id;
             baseData.Carp = unitData.Carp;
-            baseData.Size = (float)cfg_Entity.Size;
+            baseData.Size = cfg_Entity.Size;
             baseData.Type = (Enum_UnitType)cfg_Entity.Type;
             // For skill units this carries the hero class enum, not a unit id.
             baseData.Hero_ID_OrType = unitData.Hero_Class;//父角色的某个ID也许也等于 特殊类型，放在别的位置针对 单位是技能类型的时候是 角色类型枚举
@@ -349,7 +349,7 @@ namespace RenroRex
                 {
                     unitEntity.gameObject.AddComponent<SphereCollider>();
                     // Size is a diameter; for example a size of 2 gives a radius of 1.
-                    unitEntity.GetComponent<SphereCollider>().radius = (float)baseData.Size / 2;
+                    unitEntity.GetComponent<SphereCollider>().radius = baseData.Size / 2;
                     if (baseData.M_State == Enum_Unit_State.Sleep)
                     {
                         unitEntity.GetComponent<SphereCollider>().enabled = false;
@@ -449,11 +449,11 @@ namespace RenroRex
             else
             {
                 entityFlayData.M_JumpSpeed_G = cfg_Entity.JumpSpeed;
-                float _midang = (unitData.pos - unitData.IniTargetPos).magnitude;
+                float distance = (unitData.pos - unitData.IniTargetPos).magnitude;
                 // Arc toward the target: flight time is distance / Speed, so a Speed of 0 divides
                 // by zero here.
-                entityFlayData.M_Speed_Y = Jump(_midang, cfg_Entity.Speed, cfg_Entity.JumpSpeed);
-                entityFlayData.M_Time = _midang / cfg_Entity.Speed;
+                entityFlayData.M_Speed_Y = Jump(distance, cfg_Entity.Speed, cfg_Entity.JumpSpeed);
+                entityFlayData.M_Time = distance / cfg_Entity.Speed;
                 entityFlayData.M_LastState = Enum_Unit_State.Attack;
                 entityFlayData.M_Speed_Z = cfg_Entity.Speed;
             }
@@ -461,8 +461,8 @@ namespace RenroRex
         }
         private void EntityAutoRot(UnitIniData unitData, Cfg_Entity cfg_Entity, Transform unitEntity)
         {
-            EntityRotationData entityFlayData = unitEntity.gameObject.AddComponent<EntityRotationData>();
-            entityFlayData.Speed = cfg_Entity.RotSpeed;
+            EntityRotationData rotationData = unitEntity.gameObject.AddComponent<EntityRotationData>();
+            rotationData.Speed = cfg_Entity.RotSpeed;
         }
         private void EntityTrackRot(UnitIniData unitData, Cfg_Entity cfg_Entity, Transform unitEntity)
         {
@@ -541,8 +541,7 @@ namespace RenroRex
         /// <returns></returns>
         private int CarpAddHp(int carp, int unitId)
         {
-            int _addHpVal = 0;
-            return _addHpVal;
+            return 0;
         }
     }
 }
