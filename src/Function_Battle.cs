@@ -99,8 +99,8 @@ namespace RenroRex
 			Master.M_State = Enum_Unit_State.Sleep;
 			Master.M_AnimState = Enum_UnitAnim.Idle;
 			Master.GetComponent<SphereCollider>().enabled = false;
-			var baseData = Master.GetComponent<EntityUnderFireData>();
-			baseData.HPBar.gameObject.SetActive(false);
+			var underFireData = Master.GetComponent<EntityUnderFireData>();
+			underFireData.HPBar.gameObject.SetActive(false);
 
 			Master.M_PoolResList[0].gameObject.SetActive(false);
 		}
@@ -141,23 +141,23 @@ namespace RenroRex
 					}
 				}
 			}
-			var sss = new Vector2Int(star.x + 1, star.y + 1);
-			var eee = new Vector2Int(end.x + 1, end.y + 1);
+			var startCell = new Vector2Int(star.x + 1, star.y + 1);
+			var endCell = new Vector2Int(end.x + 1, end.y + 1);
 
-			open.Add(sss);
+			open.Add(startCell);
 			// Each reached cell holds its step number, starting from 1 at the start cell. BackPath
 			// walks back through these numbers, so the values must stay strictly increasing by one
 			// per ring.
-			mapData[sss.x, sss.y] = 1;
+			mapData[startCell.x, startCell.y] = 1;
 			// The goal is forced open even if mapRoad marks it as blocked, so a target standing on
 			// an obstacle can still be reached.
-			mapData[eee.x, eee.y] = 0;
-			if (OpenPath(mapData, open, eee, 1))
+			mapData[endCell.x, endCell.y] = 0;
+			if (OpenPath(mapData, open, endCell, 1))
 			{
 				// The road holds unpadded coordinates. The goal goes in first, and BackPath then
 				// prepends the earlier cells in front of it.
-				road.Add(new Vector2Int(eee.x - 1, eee.y - 1));
-				BackPath(mapData, road, sss, eee.x, eee.y);
+				road.Add(new Vector2Int(endCell.x - 1, endCell.y - 1));
+				BackPath(mapData, road, startCell, endCell.x, endCell.y);
 				return road;
 			}
 			else
@@ -385,8 +385,7 @@ namespace RenroRex
 			attackData.WeaponType = weaponType;
 			attackData.M_ShakeCamera = cfg_Weapon.ShakeCamera;
 
-			var value = 0;
-			attackData.BackNum = cfg_Weapon.BackNum + value;
+			attackData.BackNum = cfg_Weapon.BackNum;
 
 			#region unit召唤
 			if (cfg_Weapon.Attack_Summon > 0)
