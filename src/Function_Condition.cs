@@ -17,17 +17,17 @@ namespace RenroRex
 
             // A negative deltaMove means moving backward, so the heading is flipped by 180
             // degrees.
-            float Hpi = deltaMove < 0 ? (transform.eulerAngles.y + 180) % 360 : transform.eulerAngles.y;
+            float heading = deltaMove < 0 ? (transform.eulerAngles.y + 180) % 360 : transform.eulerAngles.y;
             float distance = Size / 2 + Mathf.Abs(deltaMove);
             // Three rays are cast 30 degrees apart around the x-axis direction on the heading's
             // side. For a heading of 45, the rays go at 60, 90 and 120 degrees.
-            int min = Hpi <= 180 ? 90 : 270;
+            int min = heading <= 180 ? 90 : 270;
             int max = min + 30;
             for (int i = -30 + min; i <= max; i += 30)
             {
-                float pai = i / 180f * Mathf.PI;
+                float radians = i / 180f * Mathf.PI;
                 // Rays are cast at height 0, ignoring the unit's own y.
-                if (Physics.Raycast(new Vector3(transform.position.x, 0, transform.position.z), new Vector3(Mathf.Sin(pai), 0, Mathf.Cos(pai)), distance, mask))
+                if (Physics.Raycast(new Vector3(transform.position.x, 0, transform.position.z), new Vector3(Mathf.Sin(radians), 0, Mathf.Cos(radians)), distance, mask))
                 {
                     return true;
                 }
@@ -45,17 +45,17 @@ namespace RenroRex
             if (Size < 0.01f) { return false; };
             int mask = MoveMark(moveType);
 
-            float Hpi = deltaMove < 0 ? (transform.eulerAngles.y + 180) % 360 : transform.eulerAngles.y;
+            float heading = deltaMove < 0 ? (transform.eulerAngles.y + 180) % 360 : transform.eulerAngles.y;
             float distance = Size / 2 + Mathf.Abs(deltaMove);
             // The same three-ray fan is used around world +z (angles -30, 0, 30) or -z (150, 180,
             // 210).
-            int min = Hpi <= 90 || Hpi >= 270 ? 0 : 180;
+            int min = heading <= 90 || heading >= 270 ? 0 : 180;
             int max = min + 30;
             for (int i = -30 + min; i <= max; i += 30)
             {
-                float pai = i / 180f * Mathf.PI;
+                float radians = i / 180f * Mathf.PI;
 
-                if (Physics.Raycast(new Vector3(transform.position.x, 0, transform.position.z), new Vector3(Mathf.Sin(pai), 0, Mathf.Cos(pai)), distance, mask))
+                if (Physics.Raycast(new Vector3(transform.position.x, 0, transform.position.z), new Vector3(Mathf.Sin(radians), 0, Mathf.Cos(radians)), distance, mask))
                 {
                     return true;
                 }
@@ -73,17 +73,16 @@ namespace RenroRex
             // reaching to half the size.
             if (Size < 0.1f) { return false; }
             float distance = Size / 2;
-            bool result = false;
             for (int i = -60; i <= 60; i += 30)
             {
-                float pai = i / 180f * Mathf.PI;
-                Vector3 vec = transform.TransformDirection(new Vector3(Mathf.Sin(pai), 0, Mathf.Cos(pai)));
+                float radians = i / 180f * Mathf.PI;
+                Vector3 vec = transform.TransformDirection(new Vector3(Mathf.Sin(radians), 0, Mathf.Cos(radians)));
                 if (Physics.Raycast(transform.position, vec, distance))
                 {
                     return true;
                 }
             }
-            return result;
+            return false;
         }
 
         public static bool RayFwd(Transform transform, Vector3 target)
