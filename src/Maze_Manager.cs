@@ -382,9 +382,9 @@ namespace RenroRex
                 }
 
                 int spawnIndex = Random.Range(0, spawnChessPos.Count);
-                Vector2Int vector2Int = spawnChessPos[spawnIndex];
+                Vector2Int spawnPos = spawnChessPos[spawnIndex];
 
-                ShowChess(vector2Int, chessId);
+                ShowChess(spawnPos, chessId);
 
                 // The chosen cell is removed so two pieces never spawn on the same cell in one
                 // call.
@@ -392,7 +392,7 @@ namespace RenroRex
 
                 if (Effect)
                 {
-                    ChessEvenEffect(vector2Int.x, vector2Int.y);
+                    ChessEvenEffect(spawnPos.x, spawnPos.y);
                 }
             }
         }
@@ -419,14 +419,14 @@ namespace RenroRex
                 return fairyChessId;
             }
 
-            List<int> lis = new List<int>();
+            List<int> chessIds = new List<int>();
 
 
 
             //银怒数量为n 进行权重随机
             if (C_PlayerData._World._Data.m_Level.m_Id >= 10)
             {
-                lis.Add(1);
+                chessIds.Add(1);
             }
             else
             {
@@ -443,14 +443,14 @@ namespace RenroRex
                 {
                     if (unityCount <= 1)
                     {
-                        lis.Add(1);
+                        chessIds.Add(1);
                     }
                 }
                 else
                 {
                     if (unityCount <= 2)
                     {
-                        lis.Add(1);
+                        chessIds.Add(1);
                     }
                 }
 
@@ -462,10 +462,10 @@ namespace RenroRex
 
 
             // Ids 2 and 3 are always candidates, so the list is never empty.
-            lis.Add(2);
-            lis.Add(3);
+            chessIds.Add(2);
+            chessIds.Add(3);
 
-            return C_RandSeed.Array_RandSelet(lis, false, 1)[0];
+            return C_RandSeed.Array_RandSelet(chessIds, false, 1)[0];
         }
 
         //判断棋局刷新位置
@@ -929,9 +929,9 @@ namespace RenroRex
                 return;
             }
 
-            Transform transform = C_RandSeed.Array_RandSelet(transforms, false, 1)[0];
+            Transform chess = C_RandSeed.Array_RandSelet(transforms, false, 1)[0];
 
-            ChessData chessData = Dic_Chess_Obj[transform];
+            ChessData chessData = Dic_Chess_Obj[chess];
 
             if (chessData._Id == 1)
             {
@@ -950,7 +950,7 @@ namespace RenroRex
                 chessData._Num = Mathf.Min(C_TempData.Battle.C_GetAtt_Int(Enum_Battle_Att.M_FuriousMax), chessData._Num + UpNum);
             }
 
-            ShowChessNum(transform);
+            ShowChessNum(chess);
             ChessEvenEffect(chessData._X, chessData._Y);
         }
         //棋子消除
@@ -1066,11 +1066,11 @@ namespace RenroRex
 
             int x = -300;
             int y = -300;
-            int pase = 200;
+            int cellSize = 200;
 
             // Cells are 200 units apart starting at -300, so a 4x4 board spans -300..300 and is
             // centered; for example (3,1) maps to (300,-100).
-            return new Vector2(x + pos.x * pase, y + pos.y * pase);
+            return new Vector2(x + pos.x * cellSize, y + pos.y * cellSize);
         }
 
 
