@@ -21,8 +21,7 @@ namespace RenroRex
         /// </summary>
         public void _IniSeed()
         {
-            var dateTime = DateTime.Now;
-            m_Seed = ulong.Parse(dateTime.ToFileTime().ToString()); //通过应用唯一的时间初始化种子
+            m_Seed = ulong.Parse(DateTime.Now.ToFileTime().ToString()); //通过应用唯一的时间初始化种子
             UesSeed();  //消耗一次随机 避免种子时间一致出现相同随机结果
         }
         private ulong UesSeed()
@@ -39,8 +38,7 @@ namespace RenroRex
     public float _RandUesSeed()
     {
         // Divides by the same modulus m, so the result is a fraction of the generator's range.
-        float value = (float)UesSeed() / 986783913702534239;
-        return value;
+        return (float)UesSeed() / 986783913702534239;
     }
     /// <summary>
     /// max is exclusive: (0, 5) with rand 0.73 gives 0 + (int)3.65 = 3.
@@ -63,14 +61,14 @@ namespace RenroRex
     /// </summary>
     public T[] Array_RandSelet<T>(T[] array, bool uesSeed = true,int num =1)  //随机选择的结果
     {
-        int Num = Math.Min(num, array.Length);
-        if (Num == 0)
+        int count = Math.Min(num, array.Length);
+        if (count == 0)
         {
             return null;
         }
-        T[] value = new T[Num];
+        T[] value = new T[count];
         List<int> iniList = RandomIniList(array.Length,0, uesSeed);
-        for (int i = 0; i < Num; i++)
+        for (int i = 0; i < count; i++)
         {
             
             value[i] = array[iniList[i]];
@@ -79,14 +77,14 @@ namespace RenroRex
     }
     public List<T> Array_RandSelet<T>(List<T> list, bool uesSeed = true, int num = 1)  //随机选择的结果
     {
-        int Num = Math.Min(num, list.Count);
-        if (Num == 0)
+        int count = Math.Min(num, list.Count);
+        if (count == 0)
         {
             return null;
         }
         List<T> value = new List<T>();
         List<int> iniList = RandomIniList(list.Count, 0, uesSeed);
-        for (int i = 0; i < Num; i++)
+        for (int i = 0; i < count; i++)
         {
 
             value.Add(list[iniList[i]]);
@@ -153,20 +151,20 @@ namespace RenroRex
     /// </summary>
     public List<int> RandomIniList(int length, int start = 0, bool uesSeed = true)  //初始化随机列表
     {
-        List<int> val = new List<int>();
+        List<int> indices = new List<int>();
         for (int i = start; i < length + start; i++)
         {
-            val.Add(i);
+            indices.Add(i);
         }
         if (uesSeed)
         {
-            val = RandomList(val);
+            indices = RandomList(indices);
         }
         else
         {
-            val = RandomList(val, false);
+            indices = RandomList(indices, false);
         }
-        return val;
+        return indices;
     }
     /// <summary>
     /// Picks a random key with UnityEngine.Random. The dictionary needs at least one entry, because
@@ -174,12 +172,12 @@ namespace RenroRex
     /// </summary>
     public int RandomDic<T>(Dictionary<int, T> dic)
     {
-        List<int> val = new List<int>();
+        List<int> keys = new List<int>();
         foreach (KeyValuePair<int, T> map in dic)
         {
-            val.Add(map.Key);
+            keys.Add(map.Key);
         }
-        return Array_RandSelet(val, false)[0];
+        return Array_RandSelet(keys, false)[0];
     }
     /// <summary>
     /// 查询数值在那个长度内
