@@ -15,11 +15,11 @@ public class JoystickManager : MonoBehaviour
         joystick.OnTouchMove += OnJoystickMove;
         joystick.OnTouchUp += OnJoystickUp;
     }
-    public void IniMoveTarget(Transform go)
+    public void IniMoveTarget(Transform target)
     {
         // The target must carry EntityBaseData.
-        MoveTarget = go;
-        MoveTargetBaseData = go.GetComponent<EntityBaseData>();
+        MoveTarget = target;
+        MoveTargetBaseData = target.GetComponent<EntityBaseData>();
     }
     void OnJoystickMove(JoystickData joystickData)
     {
