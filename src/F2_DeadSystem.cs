@@ -75,19 +75,19 @@ namespace RenroRex
                 }
             }
 
-            foreach (var go in _destroyMesh)
+            foreach (var baseData in _destroyMesh)
             {
-                GameObject.Destroy(go.gameObject);
+                GameObject.Destroy(baseData.gameObject);
             }
-            foreach (var go in _destroyGo)
+            foreach (var baseData in _destroyGo)
             {
                 // Always takes index 0, assuming DeSpawn removes that entry from M_PoolResList;
                 // the count is fixed beforehand.
-                for (int i = 0, count = go.M_PoolResList.Count; i < count; i++)
+                for (int i = 0, count = baseData.M_PoolResList.Count; i < count; i++)
                 {
-                    Game.C_ObjectPool.DeSpawn(go.M_PoolResList[0]);//回收至对象缓存池
+                    Game.C_ObjectPool.DeSpawn(baseData.M_PoolResList[0]);//回收至对象缓存池
                 }
-                GameObject.Destroy(go.gameObject);
+                GameObject.Destroy(baseData.gameObject);
             }
         }
         /// <summary>
