@@ -246,19 +246,19 @@ namespace RenroRex
             {
                 // Physics layers: 9 for living units, 11 hole, 10 wall, 12 prop. Any other type
                 // keeps the default layer.
-                unitEntity.gameObject.layer = 9;
+                unitEntity.gameObject.layer = (int)Enum_GameLayer.Unit;
             }
             if (unitData.UnitType == Enum_UnitType.Hole)
             {
-                unitEntity.gameObject.layer = 11;
+                unitEntity.gameObject.layer = (int)Enum_GameLayer.Hole;
             }
             if (unitData.UnitType == Enum_UnitType.Wall)
             {
-                unitEntity.gameObject.layer = 10;
+                unitEntity.gameObject.layer = (int)Enum_GameLayer.Wall;
             }
             if (unitData.UnitType == Enum_UnitType.Prop)
             {
-                unitEntity.gameObject.layer = 12;
+                unitEntity.gameObject.layer = (int)Enum_GameLayer.Prop;
             }
 
         }
